@@ -1,0 +1,194 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Text;
+using System.Threading;
+using UnityEngine;
+
+namespace Example {
+
+	/// <summary>
+	/// The host's part: loads a scene, runs frames until nothing moves, turns typed commands into
+	/// taps, drags and keys, and prints what the screen shows.
+	/// </summary>
+	public static class Host {
+		const int quietFrames = 45;
+		const int maxFrames = 6000;
+
+		public static bool quit { get { return Engine.quitRequested; } }
+
+		/// <summary>Starts afresh in the scene and returns the first screen.</summary>
+		public static string Start(string scene) {
+			Engine.Reset();
+			Scenes.Register();
+			Application.LoadLevel(scene);
+			Settle();
+			return Screen();
+		}
+
+		/// <summary>Runs one typed command, lets the frames settle and returns the screen.</summary>
+		public static string Do(string command) {
+			string[] w = command.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+			string error = null;
+			switch(w.Length == 0 ? "" : w[0]) {
+			case "tap":
+				error = Tap(Int(w, 1), Int(w, 2));
+				break;
+			case "drag":
+				error = Drag(Int(w, 1), Int(w, 2), Int(w, 3), Int(w, 4));
+				break;
+			case "click":
+				error = Click(w.Length > 1 ? w[1] : "");
+				break;
+			case "key":
+				Input.PressKey(KeyCode.Escape);
+				break;
+			case "wait":
+				int frames = (int)(float.Parse(w.Length > 1 ? w[1] : "1", CultureInfo.InvariantCulture) * 60);
+				for(int i = 0; i < frames && !quit; i++) {
+					Frame();
+				}
+				break;
+			case "quit":
+				Application.Quit();
+				return "bye";
+			default:
+				error = "commands: tap X Y, drag X1 Y1 X2 Y2, click NAME, key escape, wait S, quit";
+				break;
+			}
+			Settle();
+			return (error == null ? "" : error + "\n") + Screen();
+		}
+
+		static int Int(string[] w, int i) { return w.Length > i ? int.Parse(w[i]) : -1; }
+
+		static void Frame() {
+			bool thinking = ComputerToMove();
+			Engine.Frame();
+			if(thinking) {
+				Thread.Sleep(1);
+			}
+		}
+
+		/// <summary>Runs frames until nothing has moved for a while, or a bound is reached.</summary>
+		public static void Settle() {
+			int quiet = 0;
+			for(int i = 0; i < maxFrames && quiet < quietFrames && !quit; i++) {
+				Frame();
+				quiet = Moving() ? 0 : quiet + 1;
+			}
+		}
+
+		static bool Moving() {
+			foreach(UITweener t in UnityEngine.Object.FindObjectsOfType<UITweener>()) {
+				if(t.enabled) {
+					return true;
+				}
+			}
+			foreach(Piece p in UnityEngine.Object.FindObjectsOfType<Piece>()) {
+				if(p.metrics != null && p.inAnim()) {
+					return true;
+				}
+			}
+			return ComputerToMove();
+		}
+
+		static CheckersRules Rules() { return UnityEngine.Object.FindObjectOfType<CheckersRules>(); }
+
+		static bool ComputerToMove() {
+			CheckersRules r = Rules();
+			if(r == null || !r.initialized || Over(r)) {
+				return false;
+			}
+			return r.WhiteToPlay ? CheckersRules.AIPlayWhite : CheckersRules.AIPlayBlack;
+		}
+
+		static bool Over(CheckersRules r) {
+			return r.ui.goodJob.gameObject.activeSelf || r.ui.badJob.gameObject.activeSelf || r.ui.nullJob.gameObject.activeSelf;
+		}
+
+		/// <summary>The screen point of the centre of board square X,Y, as the board is turned now.</summary>
+		public static Vector2 Square(int x, int y) {
+			CheckersRules r = Rules();
+			Vector3 local = r.zero() + r.dx() * Vector3.right * x + r.dy() * Vector3.up * (y + 0.5f);
+			return r.mainCamera.GetComponent<Camera>().WorldToScreenPoint(r.transform.TransformPoint(local));
+		}
+
+		static string Tap(int x, int y) {
+			if(Rules() == null || Rules().dataBoard == null) {
+				return "no board here";
+			}
+			UICamera.Tap(Square(x, y));
+			return null;
+		}
+
+		static string Drag(int x1, int y1, int x2, int y2) {
+			if(Rules() == null || Rules().dataBoard == null) {
+				return "no board here";
+			}
+			UICamera.Drag(Square(x1, y1), Square(x2, y2), 10);
+			return null;
+		}
+
+		static string Click(string name) {
+			foreach(BoxCollider c in UnityEngine.Object.FindObjectsOfType<BoxCollider>()) {
+				if(c.gameObject.name == name && c.enabled) {
+					UICamera.Tap(ScreenPoint(c));
+					return null;
+				}
+			}
+			return "no button " + name;
+		}
+
+		/// <summary>Where a collider's centre shows on the screen, through the camera that draws its layer.</summary>
+		public static Vector2 ScreenPoint(BoxCollider c) {
+			Camera cam = NGUITools.FindCameraForLayer(c.gameObject.layer);
+			if(cam == null) {
+				return new Vector2(-1, -1);
+			}
+			return cam.WorldToScreenPoint(c.transform.TransformPoint(c.center));
+		}
+
+		/// <summary>The scene, the board, the labels and the buttons that a tap can reach now.</summary>
+		public static string Screen() {
+			StringBuilder s = new StringBuilder();
+			s.Append("scene ").Append(Application.loadedLevelName).Append('\n');
+			CheckersRules r = Rules();
+			if(r != null && r.dataBoard != null) {
+				int size = CheckersRules.size;
+				s.Append("board ").Append(size).Append('x').Append(size).Append(r.WhiteToPlay ? ", white" : ", black").Append(" to play\n");
+				for(int y = size - 1; y >= 0; y--) {
+					s.Append(y);
+					for(int x = 0; x < size; x++) {
+						Piece p = r.dataBoard[x][y];
+						char c = p == null ? '.' : p.color_ == Piece.Color.White ? 'w' : 'b';
+						s.Append(' ').Append(p != null && p.kind_ == Piece.Kind.Reine ? char.ToUpper(c) : c);
+					}
+					s.Append('\n');
+				}
+			}
+			foreach(UILabel l in UnityEngine.Object.FindObjectsOfType<UILabel>()) {
+				if(l.enabled && !string.IsNullOrEmpty(l.text)) {
+					s.Append("label ").Append(l.name).Append(": ").Append(l.text.Replace("\n", "\\n")).Append('\n');
+				}
+			}
+			s.Append("buttons:");
+			foreach(string b in Buttons()) {
+				s.Append(' ').Append(b);
+			}
+			return s.ToString();
+		}
+
+		/// <summary>The objects with a button's behaviour that a tap at their centre would reach.</summary>
+		public static List<string> Buttons() {
+			List<string> l = new List<string>();
+			foreach(BoxCollider c in UnityEngine.Object.FindObjectsOfType<BoxCollider>()) {
+				GameObject g = c.gameObject;
+				if(c.enabled && (g.GetComponent<UIButtonMessage>() != null || g.GetComponent<UICheckbox>() != null) && UICamera.Raycast(ScreenPoint(c)) == g) {
+					l.Add(g.name);
+				}
+			}
+			return l;
+		}
+	}
+}
