@@ -1,4 +1,5 @@
 using System;
+using UnityEngine;
 
 namespace Example {
 
@@ -13,6 +14,8 @@ namespace Example {
 				Console.WriteLine("> " + line.Trim());
 				Console.WriteLine(Host.Do(line));
 			}
+			// As the engine does when the player leaves, the preferences are written out.
+			PlayerPrefs.Save();
 		}
 	}
 }
