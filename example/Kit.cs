@@ -126,6 +126,32 @@ namespace Example {
 			return s;
 		}
 
+		/// <summary>A text selector with its label and two arrows, named after the message it sends.</summary>
+		public static textSelector Choice(string function, Transform parent, float y, GameObject target, string pref, params string[] entries) {
+			GameObject g = Obj(function, parent, 0, y);
+			textSelector s = g.AddComponent<textSelector>();
+			s.onChangeTarget = target;
+			s.functionName = function;
+			s.prefKey = pref;
+			s.pictures = new List<Selectors>();
+			for(int i = 0; i < entries.Length; i += 2) {
+				s.pictures.Add(Entry(entries[i], entries[i + 1]));
+			}
+			s.label = Label(function + ".label", g.transform, 0, 0, "");
+			s.left = Button(function + ".OnLeft", g.transform, -220, 0, g, "OnLeft");
+			s.right = Button(function + ".OnRight", g.transform, 220, 0, g, "OnRight");
+			return s;
+		}
+
+		/// <summary>A panel that slides in and out through the tween on its own object.</summary>
+		public static GameObject Panel(string name, Transform parent, int layer) {
+			GameObject g = Layer(name, parent, layer);
+			g.SetActive(false);
+			g.AddComponent<UIPanel>();
+			g.AddComponent<TweenPosition>().enabled = false;
+			return g;
+		}
+
 		public static Selectors Entry(string picture, string value) {
 			return new Selectors { picture = picture, valeurString = value };
 		}

@@ -8,6 +8,7 @@ namespace Example {
 		public static void Register() {
 			Engine.RegisterScene("Loading", Loading);
 			Engine.RegisterScene("ingame", Ingame);
+			Engine.RegisterScene("home", Home);
 		}
 
 		/// <summary>The first scene: it goes on to the scene asked for, home at start.</summary>
