@@ -1,6 +1,7 @@
 // Plain stand-in for the maker's phone plugin, written for this project: not the real plugin.
 // GameServices: sign-in, cloud state, achievements and leaderboards. The "server" is this
-// process's memory: what is stored here lasts until the program ends.
+// process's memory: what is stored here lasts until the program ends (or a test calls
+// PluginScript.ResetStandIn).
 using System.Collections.Generic;
 
 namespace AndroidPlugin {
@@ -27,12 +28,18 @@ namespace AndroidPlugin {
 			signedIn = false;
 		}
 
+		internal static void reset() {
+			signedIn = false;
+			AppState.states.Clear();
+			Achievements.steps.Clear();
+		}
+
 		/// <summary>
 		/// Cloud state: one block of bytes per key.
 		/// </summary>
 		public static class AppState {
 
-			static Dictionary<int, byte[]> states = new Dictionary<int, byte[]>();
+			internal static Dictionary<int, byte[]> states = new Dictionary<int, byte[]>();
 
 			/// <summary>
 			/// Calls back GameServices_onStateLoaded with what was stored for the key (null when
@@ -77,7 +84,7 @@ namespace AndroidPlugin {
 			/// <summary>
 			/// Steps submitted so far, by the id the game submitted.
 			/// </summary>
-			static Dictionary<string, int> steps = new Dictionary<string, int>();
+			internal static Dictionary<string, int> steps = new Dictionary<string, int>();
 
 			internal static void increment(string id, int n) {
 				int s;

@@ -8,9 +8,11 @@ namespace AndroidPlugin {
 	internal static class Native {
 
 		/// <summary>
-		/// Prints one message that the real plugin would send to the phone.
+		/// Prints one message that the real plugin would send to the phone, and keeps it in
+		/// PluginScript.sent.
 		/// </summary>
 		internal static void send(string what) {
+			PluginScript.sent.Add(what);
 			System.Console.Error.WriteLine("[plugin] " + what);
 		}
 

@@ -10,6 +10,20 @@ public class PluginScript : MonoBehaviour {
 	public static PluginScript Instance;
 
 	/// <summary>
+	/// What the stand-in printed, one message a line, for the tests to read.
+	/// </summary>
+	public static List<string> sent = new List<string>();
+
+	/// <summary>
+	/// Forgets what was printed, signs out and empties the stand-in's cloud state and achievement
+	/// steps: a fresh start for a test.
+	/// </summary>
+	public static void ResetStandIn() {
+		sent.Clear();
+		GameServices.reset();
+	}
+
+	/// <summary>
 	/// The achievements the plugin knows, each with its Android and iOS id.
 	/// </summary>
 	public List<PluginProps.Achievement> listAchievements = new List<PluginProps.Achievement>();
