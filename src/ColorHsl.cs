@@ -51,14 +51,14 @@ public class ColorHsl
 			// For pure grey diff is zero and the hue becomes NaN, and NaN cast to int gives no
 			// defined hue.
 			segment = ((c.g - c.b) / diff) % 6;
+			if (segment < 0) { segment += 6; }
 		} else if (cMax == c.g) {
 			segment = ((c.b - c.r) / diff) + 2;
 		} else if (cMax == c.b) {
 			segment = ((c.r - c.g) / diff) + 4;
 		}
 		
-		// Truncated to whole degrees; when the red branch gives a negative segment the hue comes
-		// out negative, e.g. -60 for magenta, not 300.
+		// Truncated to whole degrees.
 		_h = (int) (60 * segment);
 		
 		if (diff == 0) {
