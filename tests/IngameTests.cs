@@ -171,7 +171,7 @@ namespace Tests {
 			Assert.DoesNotContain("LeaveTitle", Do("click onCancel"));
 			Do("key escape");
 			Do("click onHome");
-			Assert.Equal("Loading", Application.loadedLevelName);
+			Assert.Equal("home", Application.loadedLevelName);
 		}
 	}
 }
