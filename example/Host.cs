@@ -38,7 +38,7 @@ namespace Example {
 				error = Drag(Int(w, 1), Int(w, 2), Int(w, 3), Int(w, 4));
 				break;
 			case "click":
-				error = Click(w.Length > 1 ? w[1] : "");
+				error = Click(w.Length > 1 ? w[1] : "", w.Length > 2 ? Int(w, 2) : 1);
 				break;
 			case "key":
 				Input.PressKey(KeyCode.Escape);
@@ -53,14 +53,17 @@ namespace Example {
 				Application.Quit();
 				return "bye";
 			default:
-				error = "commands: tap X Y, drag X1 Y1 X2 Y2, click NAME, key escape, wait S, quit";
+				error = "commands: tap X Y, drag X1 Y1 X2 Y2, click NAME [N], key escape, wait S, quit";
 				break;
 			}
 			Settle();
 			return (error == null ? "" : error + "\n") + Screen();
 		}
 
-		static int Int(string[] w, int i) { return w.Length > i ? int.Parse(w[i]) : -1; }
+		static int Int(string[] w, int i) {
+			int n;
+			return w.Length > i && int.TryParse(w[i], out n) ? n : -1;
+		}
 
 		static void Frame() {
 			bool thinking = ComputerToMove();
@@ -130,14 +133,20 @@ namespace Example {
 			return null;
 		}
 
-		static string Click(string name) {
+		/// <summary>Taps the button of that name; of several, the Nth from the top of the screen.</summary>
+		static string Click(string name, int n) {
+			List<BoxCollider> found = new List<BoxCollider>();
 			foreach(BoxCollider c in UnityEngine.Object.FindObjectsOfType<BoxCollider>()) {
 				if(c.gameObject.name == name && c.enabled) {
-					UICamera.Tap(ScreenPoint(c));
-					return null;
+					found.Add(c);
 				}
 			}
-			return "no button " + name;
+			found.Sort((a, b) => ScreenPoint(b).y.CompareTo(ScreenPoint(a).y));
+			if(n < 1 || n > found.Count) {
+				return "no button " + name + (n > 1 ? " " + n : "");
+			}
+			UICamera.Tap(ScreenPoint(found[n - 1]));
+			return null;
 		}
 
 		/// <summary>Where a collider's centre shows on the screen, through the camera that draws its layer.</summary>
@@ -179,12 +188,12 @@ namespace Example {
 			return s.ToString();
 		}
 
-		/// <summary>The objects with a button's behaviour that a tap at their centre would reach.</summary>
+		/// <summary>The objects off the board that a tap at their centre would reach.</summary>
 		public static List<string> Buttons() {
 			List<string> l = new List<string>();
 			foreach(BoxCollider c in UnityEngine.Object.FindObjectsOfType<BoxCollider>()) {
 				GameObject g = c.gameObject;
-				if(c.enabled && (g.GetComponent<UIButtonMessage>() != null || g.GetComponent<UICheckbox>() != null) && UICamera.Raycast(ScreenPoint(c)) == g) {
+				if(c.enabled && g.GetComponent<Piece>() == null && g.GetComponent<BoardScript>() == null && UICamera.Raycast(ScreenPoint(c)) == g) {
 					l.Add(g.name);
 				}
 			}

@@ -103,6 +103,8 @@ namespace Example {
 			dialogQuit quit = h.back.AddComponent<dialogQuit>();
 			quit.quit = true;
 			quit.mycam = Kit.Camera("Quit Camera", ui, Quit, 8);
+			// Home opens it off screen; its anchor brings it to the middle.
+			h.back.AddComponent<UIAnchor>().uiCamera = quit.mycam.GetComponent<Camera>();
 			Kit.Label("QuitTitle", h.back.transform, 0, 100, "Quit?");
 			Kit.Button("onHome", h.back.transform, -100, 0, h.back, "onHome");
 			Kit.Button("onCancel", h.back.transform, 100, 0, h.back, "onCancel");

@@ -138,6 +138,7 @@ public class LoadingScript : MonoBehaviour
                 s.gameObject.transform.localPosition = new Vector3(s.gameObject.transform.localPosition.x, exV.y, s.gameObject.transform.localPosition.z);
                 s.gameObject.SetActive(s.game.pvp == twoPlayers);
                 s.index = j;
+                s.game.uid = j;
                 j++;
                 if (s.game.pvp == twoPlayers)
                 {

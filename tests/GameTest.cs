@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -16,6 +17,11 @@ namespace Tests {
 
 		static GameTest() {
 			Environment.SetEnvironmentVariable("CHECKERS_DATA", data);
+		}
+
+		/// <summary>As a new start of the program: the first scene goes on to home.</summary>
+		protected static void Relaunch() {
+			typeof(LoadSceneScript).GetField("loadLevel__", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, "home");
 		}
 
 		protected GameTest() {
@@ -40,6 +46,12 @@ namespace Tests {
 			Piece.selected = null;
 			Piece.mustFrom = null;
 			Piece.touch_enabled = true;
+			AudioListener.volume = 1;
+			PluginScript.ResetStandIn();
+			StatPart.difficulty = 0;
+			Relaunch();
+			// The rating is read again from the preferences.
+			typeof(eloManager).GetField("eloPoint_", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);
 		}
 	}
 }

@@ -6,16 +6,14 @@ namespace Tests {
 
 	/// <summary>A game as the example builds it, played through the host's typed commands.</summary>
 	public abstract class Play : GameTest {
-		protected CheckersRules rules;
+		protected CheckersRules rules { get { return Object.FindObjectOfType<CheckersRules>(); } }
 
 		/// <summary>Starts the game scene; two players unless a side is the computer's.</summary>
 		protected string Start(int size = 6, bool aiBlack = false, bool aiWhite = false) {
 			CheckersRules.size = size;
 			CheckersRules.AIPlayBlack = aiBlack;
 			CheckersRules.AIPlayWhite = aiWhite;
-			string s = Host.Start("ingame");
-			rules = Object.FindObjectOfType<CheckersRules>();
-			return s;
+			return Host.Start("ingame");
 		}
 
 		protected string Do(string command) { return Host.Do(command); }
