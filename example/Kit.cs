@@ -72,6 +72,10 @@ namespace Example {
 		public static UILabel Label(string name, Transform parent, float x, float y, string text) {
 			UILabel l = Obj(name, parent, x, y).AddComponent<UILabel>();
 			l.text = text;
+			// A text that the scene holds is a key of the translations.
+			if(text != "") {
+				l.gameObject.AddComponent<TranslationCCText>();
+			}
 			return l;
 		}
 

@@ -21,6 +21,8 @@ namespace Example {
 			Transform ui = root.transform;
 			GameObject home = Kit.Layer("Home", ui, HomeLayer);
 			HomeManager h = home.AddComponent<HomeManager>();
+			home.AddComponent<SoundPreference>();
+			root.gameObject.AddComponent<uiroot2>().minWidth = UnityEngine.Screen.width;
 			UICamera homeCamera = Kit.Camera("Home Camera", home.transform, HomeLayer, 0);
 			Transform t = home.transform;
 			Kit.Button("SetOnePlayer", t, 0, 400, home, "SetOnePlayer");
@@ -49,6 +51,7 @@ namespace Example {
 			h.settingsHome.toDisable = homeCamera;
 			h.settingsHome.tween = choice.GetComponent<TweenPosition>();
 			h.titleWhatToDo = Kit.Label("titleWhatToDo", choice.transform, 0, 300, "");
+			Kit.Label("titleWhatToDo.shadow", choice.transform, 2, 298, "").gameObject.AddComponent<LabelShadow>().label = h.titleWhatToDo;
 			Kit.Button("GotoInGame", choice.transform, 0, 100, home, "GotoInGame");
 			h.settingsHome.loadGame = Kit.Button("OnShowSaved", choice.transform, 0, 0, home, "OnShowSaved");
 			Kit.Button("onBackButton", choice.transform, 0, -500, home, "onBackButton");
@@ -101,6 +104,9 @@ namespace Example {
 			h.back = Kit.Layer("Quit", ui, Quit);
 			h.back.SetActive(false);
 			dialogQuit quit = h.back.AddComponent<dialogQuit>();
+			AdsShower banner = h.back.AddComponent<AdsShower>();
+			banner.adsIndex = 1;
+			banner.showAtExitIndex = 0;
 			quit.quit = true;
 			quit.mycam = Kit.Camera("Quit Camera", ui, Quit, 8);
 			// Home opens it off screen; its anchor brings it to the middle.

@@ -79,14 +79,21 @@ namespace Example {
 			rules.ui = o;
 			o.bottom_point_ref = Kit.Obj("Bottom", ui, 0, -470);
 			o.boundBottomUICamera = uiCamera;
-			o.undoButton = Kit.Button("OnClickBackIngame", ui, -270, -410, r, "OnClickBackIngame");
-			o.saveButton = Kit.Button("OnSaveGame", ui, -90, -410, r, "OnSaveGame");
-			o.settingsButton = Kit.Button("OnClickMenu", ui, 90, -410, r, "OnClickMenu");
-			o.homeButton = Kit.Button("onGotoHome", ui, 90, -410, r, "onGotoHome");
+			// The banner takes the bottom of the screen: the board starts above it.
+			GameObject screen = Kit.Obj("Game Screen", ui);
+			AdsSize ads = screen.AddComponent<AdsSize>();
+			ads.audessus = o.bottom_point_ref;
+			ads.camera = uiCamera;
+			ads.clipCamera = mainCamera;
+			screen.AddComponent<inGameZalriviaAndAds>();
+			o.undoButton = Kit.Button("OnClickBackIngame", ui, -270, -430, r, "OnClickBackIngame");
+			o.saveButton = Kit.Button("OnSaveGame", ui, -90, -430, r, "OnSaveGame");
+			o.settingsButton = Kit.Button("OnClickMenu", ui, 90, -430, r, "OnClickMenu");
+			o.homeButton = Kit.Button("onGotoHome", ui, 90, -430, r, "onGotoHome");
 			o.homeButton.SetActive(false);
-			o.statsButton = Kit.Button("onGotoStats", ui, 270, -410, r, "onGotoStats");
+			o.statsButton = Kit.Button("onGotoStats", ui, 270, -430, r, "onGotoStats");
 			o.statsButton.SetActive(false);
-			o.SavedMessageBG = Kit.Obj("Saved", ui, 0, -450).AddComponent<UISlicedSprite>();
+			o.SavedMessageBG = Kit.Obj("Saved", ui, 0, -480).AddComponent<UISlicedSprite>();
 			o.SavedMessage = o.SavedMessageBG.gameObject;
 			Kit.Label("SavedMessage", o.SavedMessage.transform, 0, 0, "Game saved");
 			o.goodJob = Result("goodJob", ui, r, "Won !");
@@ -125,6 +132,9 @@ namespace Example {
 			o.backConfirm = Kit.Layer("Leave Dialog", ui, Kit.Dialog);
 			o.backConfirm.SetActive(false);
 			dialogQuit leave = o.backConfirm.AddComponent<dialogQuit>();
+			AdsShower banner = o.backConfirm.AddComponent<AdsShower>();
+			banner.adsIndex = 1;
+			banner.showAtExitIndex = 0;
 			leave.mycam = dialogCamera;
 			Kit.Label("LeaveTitle", o.backConfirm.transform, 0, 100, "Leave the game?");
 			Kit.Button("onHome", o.backConfirm.transform, -100, 0, o.backConfirm, "onHome");
@@ -133,6 +143,7 @@ namespace Example {
 			GameObject rate = Kit.Layer("Rate Dialog", ui, Kit.Rate);
 			rate.SetActive(false);
 			o.rate = rate.AddComponent<dialogRate>();
+			rate.AddComponent<AdsHider>();
 			o.rate.mycam = rateCamera;
 			Kit.Label("RateTitle", rate.transform, 0, 100, "Do you like this game? Rate it!");
 			Kit.Button("rate", rate.transform, -100, 0, rate, "rate");
@@ -178,6 +189,7 @@ namespace Example {
 			GameObject g = Kit.Layer("Replay", ui, Kit.Replay);
 			g.SetActive(false);
 			movsListScript m = g.AddComponent<movsListScript>();
+			g.AddComponent<AdsHider>();
 			m.camera = camera;
 			GameObject panel = Kit.Obj("Replay Panel", g.transform);
 			m.gameObjectTween = panel;

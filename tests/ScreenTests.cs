@@ -48,9 +48,8 @@ namespace Tests {
 			Scene(() => {
 				// A label's text with a written "\n" finds the key with a line break.
 				title = Kit.Label("title", ui, 0, 0, "Blacks Wins !\\n(Time Over)");
-				title.gameObject.AddComponent<TranslationCCText>();
 				kept = Kit.Label("kept", ui, 0, 0, "share_title");
-				kept.gameObject.AddComponent<TranslationCCText>().translateMe = false;
+				kept.GetComponent<TranslationCCText>().translateMe = false;
 				share = Kit.Label("share", ui, 0, 0, "");
 				txtFormat f = share.gameObject.AddComponent<txtFormat>();
 				f.format = "share_subject";
