@@ -40,7 +40,8 @@ namespace Example {
 			GameObject more = Kit.Obj("moreGames", t, 150, -400);
 			Kit.Collider(more, 160, 60);
 			more.AddComponent<MoreGamesButton>();
-			GameObject offerU5 = Kit.Obj("AppOfTheDayU5", t, 0, -500);
+			// The offer that the plugin hands to AppOfTheDayU5 shows on this icon, which opens it.
+			GameObject offerU5 = Kit.Button("Clicked", t, 0, -500, null, "Clicked");
 			AppOfTheDayU5 u5 = offerU5.AddComponent<AppOfTheDayU5>();
 			u5.icons = new[] { offerU5.AddComponent<AppOfTheDayTexture>() };
 			offerU5.AddComponent<UnityEngine.UI.RawImage>().enabled = false;

@@ -163,6 +163,17 @@ namespace Tests {
 		}
 
 		[Fact]
+		public void G10_EverySeventhWinAsksForARating() {
+			Start(6, aiBlack: true);
+			Engine.Build(() => new GameObject("Plugin").AddComponent<PluginScript>());
+			PlayerPrefs.SetInt("0_score", 6);
+			Place(". . . . . .", ". . . . . .", ". . b . . .", ". w . . . .", ". . . . . .", ". . . . . .");
+			Do("drag 1 2 3 4");
+			Assert.Contains("showAsk4Rate", PluginScript.sent);
+			Assert.Equal(7, PlayerPrefs.GetInt("0_score"));
+		}
+
+		[Fact]
 		public void G10_TheBackKeyAsksBeforeLeaving() {
 			Start(8);
 			string s = Do("key escape");
