@@ -246,5 +246,5 @@ namespace UnityEngine.UI {
 
 // The game only names this namespace; a namespace is seen only through a type.
 namespace UnityEngine.SocialPlatforms {
-	public enum UserState { Online, Offline }
+	enum Placeholder { }
 }
