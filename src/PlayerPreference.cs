@@ -19,13 +19,6 @@ public abstract class PlayerPreferenceValue {
 	[NonSerialized]
 	Action changed;
 
-	protected PlayerPreferenceValue() {
-	}
-
-	protected PlayerPreferenceValue(string key) {
-		this.key = key;
-	}
-
 	public void addOnChange(Action onchange) {
 		changed += onchange;
 	}
@@ -53,12 +46,6 @@ public class PlayerPreference : PlayerPreferenceValue, IntObservable {
 	[NonSerialized]
 	Action<int> observers;
 
-	public PlayerPreference() {
-	}
-
-	public PlayerPreference(string key) : base(key) {
-	}
-
 	public int val {
 		get {
 			return PlayerPrefs.GetInt(key);
@@ -85,12 +72,6 @@ public class PlayerPreference : PlayerPreferenceValue, IntObservable {
 /// </summary>
 [Serializable]
 public class PlayerPreferenceBool : PlayerPreferenceValue {
-	public PlayerPreferenceBool() {
-	}
-
-	public PlayerPreferenceBool(string key) : base(key) {
-	}
-
 	public bool val {
 		get {
 			return PlayerPrefs.GetInt(key) != 0;
@@ -110,12 +91,6 @@ public class PlayerPreferenceBool : PlayerPreferenceValue {
 /// </summary>
 [Serializable]
 public class PlayerPreferenceDateTime : PlayerPreferenceValue {
-	public PlayerPreferenceDateTime() {
-	}
-
-	public PlayerPreferenceDateTime(string key) : base(key) {
-	}
-
 	public DateTime val {
 		get {
 			if (!PlayerPrefs.HasKey(key + "_hi")) {
@@ -146,12 +121,6 @@ public class PlayerPreferenceDateTime : PlayerPreferenceValue {
 /// </summary>
 [Serializable]
 public class PlayerPreferenceTransaction : PlayerPreferenceValue {
-	public PlayerPreferenceTransaction() {
-	}
-
-	public PlayerPreferenceTransaction(string key) : base(key) {
-	}
-
 	public int val {
 		get {
 			return PlayerPrefs.GetInt(key);
@@ -182,12 +151,6 @@ public class PlayerPreferenceIntArray : PlayerPreferenceValue {
 	[field: NonSerialized]
 	public event Action<int, int> onchange;
 
-	public PlayerPreferenceIntArray() {
-	}
-
-	public PlayerPreferenceIntArray(string key) : base(key) {
-	}
-
 	public int this[int i] {
 		get {
 			return PlayerPrefs.GetInt(cell(i));
@@ -210,12 +173,6 @@ public class PlayerPreferenceIntArray : PlayerPreferenceValue {
 /// </summary>
 [Serializable]
 public class PlayerPreferenceBoolArray : PlayerPreferenceValue {
-	public PlayerPreferenceBoolArray() {
-	}
-
-	public PlayerPreferenceBoolArray(string key) : base(key) {
-	}
-
 	public bool this[int i] {
 		get {
 			return PlayerPrefs.GetInt(cell(i)) != 0;
@@ -237,12 +194,6 @@ public class PlayerPreferenceBoolArray : PlayerPreferenceValue {
 public class PlayerPreferenceIntArray2D : PlayerPreferenceValue {
 	[field: NonSerialized]
 	public event Action<int, int, int> onchange;
-
-	public PlayerPreferenceIntArray2D() {
-	}
-
-	public PlayerPreferenceIntArray2D(string key) : base(key) {
-	}
 
 	public int this[int i, int j] {
 		get {
@@ -266,12 +217,6 @@ public class PlayerPreferenceIntArray2D : PlayerPreferenceValue {
 /// </summary>
 [Serializable]
 public class PlayerPreferenceBoolArray2D : PlayerPreferenceValue {
-	public PlayerPreferenceBoolArray2D() {
-	}
-
-	public PlayerPreferenceBoolArray2D(string key) : base(key) {
-	}
-
 	public bool this[int i, int j] {
 		get {
 			return PlayerPrefs.GetInt(cell(i, j)) != 0;

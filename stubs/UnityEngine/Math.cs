@@ -302,7 +302,7 @@ namespace UnityEngine {
 		public static int Range(int min, int max) { return max <= min ? min : random.Next(min, max); }
 
 		// Upper bound included.
-		public static float Range(float min, float max) { return min + (float)(random.NextDouble() * (max - min)); }
+		public static float Range(float min, float max) { return min + (max - min) * random.Next(0, (1 << 24) + 1) / (1 << 24); }
 
 		public static float value { get { return (float)random.NextDouble(); } }
 	}
