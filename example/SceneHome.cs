@@ -102,19 +102,10 @@ namespace Example {
 			Kit.Button("continue_last_game", cont.transform, -100, 0, cont, "continue_last_game");
 			Kit.Button("hide_continue_last_game", cont.transform, 100, 0, cont, "hide_continue_last_game");
 
-			h.back = Kit.Layer("Quit", ui, Quit);
-			h.back.SetActive(false);
-			dialogQuit quit = h.back.AddComponent<dialogQuit>();
-			AdsShower banner = h.back.AddComponent<AdsShower>();
-			banner.adsIndex = 1;
-			banner.showAtExitIndex = 0;
-			quit.quit = true;
-			quit.mycam = Kit.Camera("Quit Camera", ui, Quit, 8);
+			dialogQuit quit = QuitDialog("Quit", ui, Quit, 8, true, "QuitTitle", "Quit?");
+			h.back = quit.gameObject;
 			// Home opens it off screen; its anchor brings it to the middle.
 			h.back.AddComponent<UIAnchor>().uiCamera = quit.mycam.GetComponent<Camera>();
-			Kit.Label("QuitTitle", h.back.transform, 0, 100, "Quit?");
-			Kit.Button("onHome", h.back.transform, -100, 0, h.back, "onHome");
-			Kit.Button("onCancel", h.back.transform, 100, 0, h.back, "onCancel");
 
 			GameObject services = Kit.Layer("PlayServices", ui, Services);
 			services.SetActive(false);

@@ -15,7 +15,6 @@ namespace Example {
 			UICamera uiCamera = Kit.Camera("UI Camera", ui, Kit.UI, 1);
 			UICamera settingsCamera = Kit.Camera("Settings Camera", ui, Kit.Settings, 2);
 			UICamera replayCamera = Kit.Camera("Replay Camera", ui, Kit.Replay, 3);
-			UICamera dialogCamera = Kit.Camera("Dialog Camera", ui, Kit.Dialog, 4);
 			UICamera rateCamera = Kit.Camera("Rate Camera", ui, Kit.Rate, 5);
 
 			// The board's camera shows the band between the players' panels, 940 pixels high
@@ -129,16 +128,7 @@ namespace Example {
 
 			o.replayObject = Replay(ui, replayCamera, r, piece);
 
-			o.backConfirm = Kit.Layer("Leave Dialog", ui, Kit.Dialog);
-			o.backConfirm.SetActive(false);
-			dialogQuit leave = o.backConfirm.AddComponent<dialogQuit>();
-			AdsShower banner = o.backConfirm.AddComponent<AdsShower>();
-			banner.adsIndex = 1;
-			banner.showAtExitIndex = 0;
-			leave.mycam = dialogCamera;
-			Kit.Label("LeaveTitle", o.backConfirm.transform, 0, 100, "Leave the game?");
-			Kit.Button("onHome", o.backConfirm.transform, -100, 0, o.backConfirm, "onHome");
-			Kit.Button("onCancel", o.backConfirm.transform, 100, 0, o.backConfirm, "onCancel");
+			o.backConfirm = QuitDialog("Leave Dialog", ui, Kit.Dialog, 4, false, "LeaveTitle", "Leave the game?").gameObject;
 
 			GameObject rate = Kit.Layer("Rate Dialog", ui, Kit.Rate);
 			rate.SetActive(false);
@@ -148,6 +138,22 @@ namespace Example {
 			Kit.Label("RateTitle", rate.transform, 0, 100, "Do you like this game? Rate it!");
 			Kit.Button("rate", rate.transform, -100, 0, rate, "rate");
 			Kit.Button("hide", rate.transform, 100, 0, rate, "hide");
+		}
+
+		/// <summary>The leave or quit dialog: its own camera, a banner while it is open, and its two buttons.</summary>
+		static dialogQuit QuitDialog(string name, Transform ui, int layer, float depth, bool quit, string label, string title) {
+			GameObject g = Kit.Layer(name, ui, layer);
+			g.SetActive(false);
+			dialogQuit d = g.AddComponent<dialogQuit>();
+			d.quit = quit;
+			d.mycam = Kit.Camera(name + " Camera", ui, layer, depth);
+			AdsShower banner = g.AddComponent<AdsShower>();
+			banner.adsIndex = 1;
+			banner.showAtExitIndex = 0;
+			Kit.Label(label, g.transform, 0, 100, title);
+			Kit.Button("onHome", g.transform, -100, 0, g, "onHome");
+			Kit.Button("onCancel", g.transform, 100, 0, g, "onCancel");
+			return d;
 		}
 
 		static PlayerScript Player(string name, Transform ui, float y, CheckersRules rules, bool white) {
