@@ -26,13 +26,6 @@ namespace UnityEngine {
 			}
 		}
 
-		public static Camera main {
-			get {
-				Camera[] all = allCameras;
-				return all.Length > 0 ? all[0] : null;
-			}
-		}
-
 		public Rect pixelRect {
 			get { return new Rect(rect.x * Screen.width, rect.y * Screen.height, rect.width * Screen.width, rect.height * Screen.height); }
 		}

@@ -23,12 +23,7 @@ namespace UnityEngine {
 
 		public static bool quitRequested { get; internal set; }
 
-		/// <summary>Every live object, active or not.</summary>
-		public static GameObject[] AllObjects() { return objects.ToArray(); }
-
 		public static void RegisterScene(string name, Action builder) { scenes[name] = builder; }
-
-		public static bool HasScene(string name) { return scenes.ContainsKey(name); }
 
 		/// <summary>Runs a builder with the life cycle held back, as a scene's objects are all set before Awake.</summary>
 		public static void Build(Action builder) {
@@ -77,14 +72,12 @@ namespace UnityEngine {
 			quitRequested = false;
 			Application.loadedLevelName = null;
 			Time.time = 0;
-			Time.frameCount = 0;
 			Input.Clear();
 			PlayerPrefs.Reload();
 		}
 
 		/// <summary>One frame: Start for the behaviours that need it, Update, LateUpdate, the coroutines, the destroys and a pending scene load.</summary>
 		public static void Frame() {
-			Time.frameCount++;
 			Time.time += Time.deltaTime;
 			for(int pass = 0; pass < 10; pass++) {
 				List<Behaviour> fresh = new List<Behaviour>();
@@ -233,15 +226,6 @@ namespace UnityEngine {
 			return c;
 		}
 
-		internal static void StopCoroutines(MonoBehaviour owner) {
-			foreach(Coroutine c in coroutines.ToArray()) {
-				if(c.owner == owner) {
-					c.done = true;
-					coroutines.Remove(c);
-				}
-			}
-		}
-
 		internal static void Finished(Coroutine c) { coroutines.Remove(c); }
 
 		internal static void DestroyLater(Object o) {
@@ -308,7 +292,6 @@ namespace UnityEngine {
 		static GameObject Create(GameObject source, Transform parent, Dictionary<object, object> map) {
 			GameObject g = new GameObject(source.name, true);
 			g.layer = source.layer;
-			g.tag = source.tag;
 			map[source] = g;
 			foreach(Component c in source.components) {
 				if(c.destroyed) {

@@ -75,7 +75,6 @@ namespace UnityEngine {
 		Transform transform_;
 
 		public int layer;
-		public string tag = "Untagged";
 
 		public GameObject() : this("New Game Object") { }
 
@@ -110,11 +109,6 @@ namespace UnityEngine {
 				Transform p = transform_.parent;
 				return p == null || p.gameObject.activeInHierarchy;
 			}
-		}
-
-		public bool active {
-			get { return activeSelf; }
-			set { SetActive(value); }
 		}
 
 		public void SetActive(bool value) {
@@ -243,8 +237,6 @@ namespace UnityEngine {
 			set { gameObject.name = value; }
 		}
 
-		public string tag { get { return gameObject.tag; } }
-
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
 		public Component GetComponent(Type t) { return gameObject.GetComponent(t); }
 		public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
@@ -275,16 +267,10 @@ namespace UnityEngine {
 				}
 			}
 		}
-
-		public bool isActiveAndEnabled { get { return enabled_ && gameObject.activeInHierarchy; } }
 	}
 
 	public class MonoBehaviour : Behaviour {
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
-
-		public void StopAllCoroutines() { Engine.StopCoroutines(this); }
-
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class Transform : Component, IEnumerable {
@@ -329,15 +315,6 @@ namespace UnityEngine {
 		public Transform GetChild(int i) { return children[i]; }
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
-		public Transform Find(string name) {
-			foreach(Transform t in children) {
-				if(t.name == name) {
-					return t;
-				}
-			}
-			return null;
-		}
-
 		public Vector3 position {
 			get { return parent_ == null ? localPosition : parent_.TransformPoint(localPosition); }
 			set { localPosition = parent_ == null ? value : parent_.InverseTransformPoint(value); }
@@ -351,11 +328,6 @@ namespace UnityEngine {
 		public Vector3 localEulerAngles {
 			get { return localRotation.eulerAngles; }
 			set { localRotation = Quaternion.Euler(value); }
-		}
-
-		public Vector3 eulerAngles {
-			get { return rotation.eulerAngles; }
-			set { rotation = Quaternion.Euler(value); }
 		}
 
 		public Vector3 lossyScale {

@@ -12,7 +12,6 @@ namespace UnityEngine {
 	public static class Time {
 		public static float time { get; internal set; }
 		public static float deltaTime { get { return 1f / 60; } }
-		public static int frameCount { get; internal set; }
 	}
 
 	public enum KeyCode { None = 0, Escape = 27, Menu = 319 }
