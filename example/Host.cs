@@ -93,7 +93,23 @@ namespace Example {
 					return true;
 				}
 			}
+			foreach(ReplayScript e in UnityEngine.Object.FindObjectsOfType<ReplayScript>()) {
+				if(e.game != null && e.board_go2.transform.childCount < Pieces(e.game)) {
+					return true;
+				}
+			}
 			return ComputerToMove();
+		}
+
+		/// <summary>How many sprites a saved game's small board has when fully drawn.</summary>
+		static int Pieces(SavedGame g) {
+			int n = 0;
+			for(int x = 0; g.piecesColors != null && x < g.size; x++) {
+				for(int y = 0; y < g.size; y++) {
+					n += g.piecesColors[x][y] != 0 ? 1 : 0;
+				}
+			}
+			return n;
 		}
 
 		static CheckersRules Rules() { return UnityEngine.Object.FindObjectOfType<CheckersRules>(); }
@@ -166,15 +182,27 @@ namespace Example {
 			if(r != null && r.dataBoard != null) {
 				int size = CheckersRules.size;
 				s.Append("board ").Append(size).Append('x').Append(size).Append(r.WhiteToPlay ? ", white" : ", black").Append(" to play\n");
-				for(int y = size - 1; y >= 0; y--) {
-					s.Append(y);
+				char[][] cells = Cells(size);
+				for(int y = 0; y < size; y++) {
 					for(int x = 0; x < size; x++) {
 						Piece p = r.dataBoard[x][y];
-						char c = p == null ? '.' : p.color_ == Piece.Color.White ? 'w' : 'b';
-						s.Append(' ').Append(p != null && p.kind_ == Piece.Kind.Reine ? char.ToUpper(c) : c);
+						cells[x][y] = p == null ? '.' : Letter(p);
 					}
-					s.Append('\n');
 				}
+				Rows(s, "", cells);
+			}
+			movsListScript replay = UnityEngine.Object.FindObjectOfType<movsListScript>();
+			if(replay != null) {
+				char[][] cells = Cells(CheckersRules.size);
+				foreach(Piece p in replay.pannelPieces.GetComponentsInChildren<Piece>()) {
+					if(p.ui.alpha != 0) {
+						cells[p.caseX][p.caseY] = Letter(p);
+					}
+				}
+				Rows(s, "replay ", cells);
+			}
+			if(Application.loadedLevelName == "sceneLoadGame") {
+				Entries(s);
 			}
 			foreach(UILabel l in UnityEngine.Object.FindObjectsOfType<UILabel>()) {
 				if(l.enabled && !string.IsNullOrEmpty(l.text)) {
@@ -182,19 +210,79 @@ namespace Example {
 				}
 			}
 			s.Append("buttons:");
-			foreach(string b in Buttons()) {
-				s.Append(' ').Append(b);
+			StringBuilder boxes = new StringBuilder();
+			foreach(GameObject b in Buttons()) {
+				s.Append(' ').Append(b.name);
+				UICheckbox box = b.GetComponent<UICheckbox>();
+				if(box != null) {
+					boxes.Append(' ').Append(b.name).Append(box.isChecked ? "=on" : "=off");
+				}
+			}
+			if(boxes.Length > 0) {
+				s.Append("\ncheckboxes:").Append(boxes);
 			}
 			return s.ToString();
 		}
 
+		static char Letter(Piece p) {
+			char c = p.color_ == Piece.Color.White ? 'w' : 'b';
+			return p.kind_ == Piece.Kind.Reine ? char.ToUpper(c) : c;
+		}
+
+		static char[][] Cells(int size) {
+			char[][] cells = new char[size][];
+			for(int x = 0; x < size; x++) {
+				cells[x] = new string('.', size).ToCharArray();
+			}
+			return cells;
+		}
+
+		/// <summary>Rows in the main board's form, the top row first, each after the prefix.</summary>
+		static void Rows(StringBuilder s, string prefix, char[][] cells) {
+			for(int y = cells.Length - 1; y >= 0; y--) {
+				s.Append(prefix).Append(y);
+				for(int x = 0; x < cells.Length; x++) {
+					s.Append(' ').Append(cells[x][y]);
+				}
+				s.Append('\n');
+			}
+		}
+
+		/// <summary>
+		/// Each saved game shown, top to bottom as click counts them: its date, level and small board,
+		/// the squares read back from where ReplayScript placed the sprites.
+		/// </summary>
+		static void Entries(StringBuilder s) {
+			List<ReplayScript> entries = new List<ReplayScript>(UnityEngine.Object.FindObjectsOfType<ReplayScript>());
+			entries.RemoveAll(e => e.game == null);
+			entries.Sort((a, b) => ScreenPoint(b.GetComponent<BoxCollider>()).y.CompareTo(ScreenPoint(a.GetComponent<BoxCollider>()).y));
+			for(int n = 1; n <= entries.Count; n++) {
+				ReplayScript e = entries[n - 1];
+				s.Append("entry ").Append(n).Append(": ").Append(e.date.text.Replace("\n", " "));
+				if(e.difficulty.gameObject.activeInHierarchy) {
+					s.Append(", ").Append(e.difficulty.text);
+				}
+				s.Append('\n');
+				char[][] cells = Cells(e.game.size);
+				Vector3 board = e.ChessBoard.transform.localPosition;
+				float z = e.ChessBoard.transform.localScale.x / e.game.size;
+				foreach(UISprite p in e.board_go2.GetComponentsInChildren<UISprite>()) {
+					int x = (int)Mathf.Round((p.transform.localPosition.x - board.x) / z - 0.5f);
+					int y = (int)Mathf.Round((p.transform.localPosition.y - board.y) / z - 0.5f);
+					char c = p.spriteName.Contains("_W") ? 'w' : 'b';
+					cells[x][y] = p.spriteName.StartsWith("King") ? char.ToUpper(c) : c;
+				}
+				Rows(s, "entry " + n + " ", cells);
+			}
+		}
+
 		/// <summary>The objects off the board that a tap at their centre would reach.</summary>
-		public static List<string> Buttons() {
-			List<string> l = new List<string>();
+		public static List<GameObject> Buttons() {
+			List<GameObject> l = new List<GameObject>();
 			foreach(BoxCollider c in UnityEngine.Object.FindObjectsOfType<BoxCollider>()) {
 				GameObject g = c.gameObject;
 				if(c.enabled && g.GetComponent<Piece>() == null && g.GetComponent<BoardScript>() == null && UICamera.Raycast(ScreenPoint(c)) == g) {
-					l.Add(g.name);
+					l.Add(g);
 				}
 			}
 			return l;

@@ -36,7 +36,7 @@ namespace Tests {
 			Do("click onChangeDifficulty.OnRight");
 			Do("click onChangePawnPosition.OnRight");
 			Do("click onChangeBoardSize.OnRight");
-			Do("click OnLongDames");
+			Assert.Contains("OnLongDames=on OnMustCapture=off", Do("click OnLongDames"));
 			string s = Do("click onPlay");
 			Assert.StartsWith("scene ingame\nboard 8x8, white to play", s);
 			Assert.Contains("label BlackName: Hard", s);
@@ -133,6 +133,7 @@ namespace Tests {
 			Assert.StartsWith("scene sceneLoadGame", s);
 			Assert.Contains("buttons: gotoHome selectMe(Clone) selectMe(Clone)", s);
 			Assert.DoesNotContain("label Level", s);
+			Assert.Contains("entry 2 2 . . . . . .\nentry 2 1 w . . . . .\nentry 2 0 . . . . . .", s);
 			Do("click selectMe(Clone) 1");
 			Do("click OnErase");
 			Do("click OnDelete");
@@ -149,6 +150,7 @@ namespace Tests {
 			s = Do("click OnShowSaved");
 			Assert.Contains("label Level: Medium", s);
 			Assert.Contains("label Level: Master", s);
+			Assert.Contains(", Master\nentry 2 5 . . . . w .\nentry 2 4 . . . . . .", s);
 			Do("click selectMe(Clone) 2");
 			s = Do("click OnLoadGame");
 			Assert.Contains("2 w . . . . .", s);

@@ -154,7 +154,8 @@ namespace Tests {
 			Assert.Contains("label move 2 a2 b3: a2 b3", s);
 			Assert.Contains("buttons: onFst onPrev onNext onLst onHideReplay", s);
 			movsListScript replay = rules.ui.replayObject;
-			Do("click onLst");
+			Assert.Contains("replay 4 . . . . . . . .\nreplay 3 . . . w . . . .\nreplay 2 w . . . w . w .", Do("click onFst"));
+			Assert.Contains("replay 4 . . . . b . . .\nreplay 3 . w . w . . . .\nreplay 2 . . . . w . w .", Do("click onLst"));
 			Assert.Equal(UIWidget.Pivot.TopRight, replay.spriteSelected.pivot);
 			Do("click onPrev");
 			Assert.Equal(UIWidget.Pivot.TopLeft, replay.spriteSelected.pivot);
