@@ -94,7 +94,7 @@ namespace Example {
 				}
 			}
 			foreach(ReplayScript e in UnityEngine.Object.FindObjectsOfType<ReplayScript>()) {
-				if(e.game != null && e.board_go2.transform.childCount < Pieces(e.game)) {
+				if(e.board_go2.transform.childCount < Pieces(e.game)) {
 					return true;
 				}
 			}
@@ -254,7 +254,6 @@ namespace Example {
 		/// </summary>
 		static void Entries(StringBuilder s) {
 			List<ReplayScript> entries = new List<ReplayScript>(UnityEngine.Object.FindObjectsOfType<ReplayScript>());
-			entries.RemoveAll(e => e.game == null);
 			entries.Sort((a, b) => ScreenPoint(b.GetComponent<BoxCollider>()).y.CompareTo(ScreenPoint(a.GetComponent<BoxCollider>()).y));
 			for(int n = 1; n <= entries.Count; n++) {
 				ReplayScript e = entries[n - 1];
