@@ -139,6 +139,10 @@ public class CheckersRules : MonoBehaviour, Metrics {
 		if(Piece.selected != null) {
 			Piece.selected.dragEnd();
 		}
+		// A running search reads li and dataBoard, so it ends before they change.
+		if(thread != null) {
+			thread.thread.Join();
+		}
 		thread = null;
 		lastMove = null;
 		aiInPlay = false;
@@ -392,9 +396,9 @@ public class CheckersRules : MonoBehaviour, Metrics {
 			take_rev = savedGame.take_rev;
 			pawnColor = savedGame.pawnColor;
 		}
-		// A stored unfinished game overrides both the defaults and the savedGame rules. Its size
-		// must be known here, before the pieces are created.
-		if(PlayerPrefs.GetInt("last_game") != 0) {
+		// Without a savedGame, a stored unfinished game overrides the defaults. Its size must be
+		// known here, before the pieces are created.
+		if(savedGame == null && PlayerPrefs.GetInt("last_game") != 0) {
 			size = PlayerPrefs.GetInt("last_game_size");
 			take_rev = PlayerPrefs.GetInt("last_game_take_rev") != 0;
 			long_dames = PlayerPrefs.GetInt("last_game_long_dames") != 0;
@@ -405,7 +409,7 @@ public class CheckersRules : MonoBehaviour, Metrics {
 		if(AIPlayWhite || AIPlayBlack) {
 			PlayerScript.initialTime = -1;
 			ui.selectorMode.pictures[1].picture = null;
-			if(ui.selectorMode.pictures[ui.selectorMode.index] == null) {
+			if(ui.selectorMode.pictures[ui.selectorMode.index].picture == null) {
 				--ui.selectorMode.index;
 				ui.selectorMode.check();
 			}
@@ -463,13 +467,6 @@ public class CheckersRules : MonoBehaviour, Metrics {
 
 	private void checksavedGame() {
 		if(savedGame != null) {
-			if(AIPlayBlack) {
-				Common.track("/LoadGame/AiPlayBlack/difficulty_" + difficulty + serparams());
-			} else if(AIPlayWhite) {
-				Common.track("/LoadGame/AiPlayWhite/difficulty_" + difficulty + serparams());
-			} else {
-				Common.track("/LoadGame/TwoPlayers/" + serparams());
-			}
 			if(savedGame.pvp) {
 				AIPlayWhite = false;
 				AIPlayBlack = false;
@@ -495,6 +492,13 @@ public class CheckersRules : MonoBehaviour, Metrics {
 				PlayerScript.initialTime = -1;
 				difficulty = savedGame.aiLvl;
 			}
+			if(AIPlayBlack) {
+				Common.track("/LoadGame/AiPlayBlack/difficulty_" + difficulty + serparams());
+			} else if(AIPlayWhite) {
+				Common.track("/LoadGame/AiPlayWhite/difficulty_" + difficulty + serparams());
+			} else {
+				Common.track("/LoadGame/TwoPlayers/" + serparams());
+			}
 			playerBlack.Start();
 			playerWhite.Start();
 			reset();
@@ -509,8 +513,8 @@ public class CheckersRules : MonoBehaviour, Metrics {
 				Common.track("/NewGame/TwoPlayers" + serparams());
 			}
 		}
-		// The stored unfinished game is replayed after any savedGame. Its settings and timers win.
-		if(PlayerPrefs.GetInt("last_game") != 0) {
+		// Without a savedGame, the stored unfinished game is replayed with its settings and timers.
+		if(savedGame == null && PlayerPrefs.GetInt("last_game") != 0) {
 			continue_last_game();
 		}
 		if(AIPlayWhite && WhiteToPlay) {
@@ -538,9 +542,9 @@ public class CheckersRules : MonoBehaviour, Metrics {
 		AIPlayWhite = (PlayerPrefs.GetInt("last_game_AIPlayWhite") != 0);
 		difficulty = PlayerPrefs.GetInt("last_game_difficulty");
 		int n = PlayerPrefs.GetInt("last_game");
-		// The stored index is that of the last move, so the loop includes it. It stops at the
-		// first move whose source square is empty.
-		for(int i = 0; i <= n; i++) {
+		// The stored value is the number of moves. The loop stops at the first move whose source
+		// square is empty.
+		for(int i = 0; i < n; i++) {
 			int fx = PlayerPrefs.GetInt("last_game_" + i + "_fx");
 			int fy = PlayerPrefs.GetInt("last_game_" + i + "_fy");
 			int tx = PlayerPrefs.GetInt("last_game_" + i + "_tx");
@@ -584,7 +588,7 @@ public class CheckersRules : MonoBehaviour, Metrics {
 			PlayerPrefs.SetInt("last_game_" + i + "_fy", m.fromY);
 			PlayerPrefs.SetInt("last_game_" + i + "_tx", m.toX);
 			PlayerPrefs.SetInt("last_game_" + i + "_ty", m.toY);
-			PlayerPrefs.SetInt("last_game", i);
+			PlayerPrefs.SetInt("last_game", i + 1);
 		}
 		lastMove = m;
 		history.Add(m);
@@ -1138,6 +1142,7 @@ public class CheckersRules : MonoBehaviour, Metrics {
 		public bool ready = false;
 		private int move = 0;
 		Move moveM = null;
+		public Thread thread;
 
 		/// <summary>
 		/// The search starts right away on a background thread. Its result is only applied from
@@ -1145,7 +1150,7 @@ public class CheckersRules : MonoBehaviour, Metrics {
 		/// </summary>
 		public AIThread(CheckersRules r) {
 			this.r = r;
-			Thread thread = new Thread(this.run);
+			thread = new Thread(this.run);
 			thread.Priority = System.Threading.ThreadPriority.Highest;
 			Thread.CurrentThread.Priority = System.Threading.ThreadPriority.Lowest;
 			thread.Start();

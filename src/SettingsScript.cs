@@ -38,11 +38,11 @@ public class SettingsScript : MonoBehaviour {
 		allCameras = Camera.allCameras;
 		foreach (Camera c in allCameras) {
 			UICamera cam = c.gameObject.GetComponent<UICamera>();
+			// Masks are stored one per camera, so restoreCams must walk the same allCameras
+			// array.
+			list.Add(cam == null ? 0 : (int)cam.eventReceiverMask);
 			if (cam == null) { continue; }
 			if (cam == mycam) { continue; }
-			// Masks are stored by position in the list, so restoreCams must walk the same
-			// allCameras array and skip the same cameras.
-			list.Add((int)cam.eventReceiverMask);
 			cam.eventReceiverMask = 0;
 		}
 		if(display_mode != null) {
@@ -56,13 +56,14 @@ public class SettingsScript : MonoBehaviour {
 		int n = 0;
 		if (allCameras != null) {
 			foreach (Camera c in allCameras) {
+				int mask = list[n++];
 				if (c!= null) {
 					UICamera cam = c.gameObject.GetComponent<UICamera>();
 					if (cam != null) {
 						if (cam == mycam) { continue; }
 						// Restoring twice (hideNow, then OnDisable) only sets the same values
 						// again.
-						cam.eventReceiverMask = (LayerMask)list[n++];
+						cam.eventReceiverMask = (LayerMask)mask;
 					}
 				}
 			}

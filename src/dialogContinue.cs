@@ -37,9 +37,10 @@ public class dialogContinue : MonoBehaviour {
 		foreach (Camera camera in cameras)
 		{
 			UICamera ui = camera.gameObject.GetComponent<UICamera>();
+			// One saved mask per camera, so that OnDisable can step over a destroyed one.
+			list.Add(ui == null ? 0 : (int)ui.eventReceiverMask);
 			if (ui == null) continue;
 			if (ui == mycam) continue;
-			list.Add(ui.eventReceiverMask);
 			// A mask of 0 stops that camera from receiving UI events until OnDisable puts it back.
 			ui.eventReceiverMask = 0;
 		}
@@ -52,15 +53,15 @@ public class dialogContinue : MonoBehaviour {
 		int index = 0;
 		foreach (Camera camera in cameras)
 		{
-			// A camera destroyed in the meantime is skipped, so it does not consume a saved mask.
+			// A camera destroyed in the meantime is skipped along with its saved mask.
+			int mask = list[index++];
 			if (!camera)
 				continue;
 			
 			UICamera ui = camera.gameObject.GetComponent<UICamera>();
 			if (ui == null) continue;
 			if (ui == mycam) continue;
-			// The same skip rules as OnEnable keep index aligned with the saved list.
-			ui.eventReceiverMask = list[index++];
+			ui.eventReceiverMask = mask;
 		}
 	}
 	

@@ -84,10 +84,10 @@ public class dialogPlayServices : MonoBehaviour {
 		foreach (Camera camera in cameras)
 		{
 			UICamera ui = camera.gameObject.GetComponent<UICamera>();
+			// Masks are saved in camera order, and OnDisable restores them by the same walk.
+			list.Add(ui == null ? 0 : (int)ui.eventReceiverMask);
 			if (ui == null) continue;
 			if (ui == mycam) continue;
-			// Masks are saved in camera order, and OnDisable restores them by the same walk.
-			list.Add(ui.eventReceiverMask);
 			ui.eventReceiverMask = 0;
 		}
 	}
@@ -112,13 +112,14 @@ public class dialogPlayServices : MonoBehaviour {
 		// saved them.
 		foreach (Camera camera in cameras)
 		{
+			int mask = list[index++];
 			if (!camera)
 				continue;
 			
 			UICamera ui = camera.gameObject.GetComponent<UICamera>();
 			if (ui == null) continue;
 			if (ui == mycam) continue;
-			ui.eventReceiverMask = list[index++];
+			ui.eventReceiverMask = mask;
 		}
 	}
 	

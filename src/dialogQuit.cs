@@ -29,9 +29,9 @@ public class dialogQuit : MonoBehaviour {
 		foreach (Camera camera in cameras)
 		{
 			UICamera ui = camera.gameObject.GetComponent<UICamera>();
+			list.Add(ui == null ? 0 : (int)ui.eventReceiverMask);
 			if (ui == null) continue;
 			if (ui == mycam) continue;
-			list.Add(ui.eventReceiverMask);
 			// Every UI camera except this dialog's own one stops receiving events.
 			ui.eventReceiverMask = 0;
 		}
@@ -45,15 +45,14 @@ public class dialogQuit : MonoBehaviour {
 		foreach (Camera camera in cameras)
 		{
 			// Cameras destroyed while the dialog was open are skipped.
+			int mask = list[index++];
 			if (!camera)
 				continue;
 			
 			UICamera ui = camera.gameObject.GetComponent<UICamera>();
 			if (ui == null) continue;
 			if (ui == mycam) continue;
-			// This relies on the same cameras passing both filters, so that index lines up with
-			// the saved masks.
-			ui.eventReceiverMask = list[index++];
+			ui.eventReceiverMask = mask;
 		}
 	}
 	

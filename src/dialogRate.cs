@@ -25,9 +25,9 @@ public class dialogRate : MonoBehaviour {
 		foreach (Camera camera in cameras)
 		{
 			UICamera ui = camera.gameObject.GetComponent<UICamera>();
+			list.Add(ui == null ? 0 : (int)ui.eventReceiverMask);
 			if (ui == null) continue;
 			if (ui == mycam) continue;
-			list.Add(ui.eventReceiverMask);
 			// All other UI cameras are muted, and OnDisable restores their masks in the same
 			// order.
 			ui.eventReceiverMask = 0;
@@ -43,13 +43,14 @@ public class dialogRate : MonoBehaviour {
 		foreach (Camera camera in cameras)
 		{
 			// Destroyed cameras are skipped so the restore loop stays aligned.
+			int mask = list[index++];
 			if (!camera)
 				continue;
 			
 			UICamera ui = camera.gameObject.GetComponent<UICamera>();
 			if (ui == null) continue;
 			if (ui == mycam) continue;
-			ui.eventReceiverMask = list[index++];
+			ui.eventReceiverMask = mask;
 		}
 	}
 	

@@ -170,6 +170,7 @@ public class movsListScript : MonoBehaviour, Metrics {
         li                  = new List<Piece>();
         prise               = new List<Piece>();
         nupdate             = 0;
+        selected            = -1;
 
         
         int cpt = 0;
@@ -364,17 +365,17 @@ public class movsListScript : MonoBehaviour, Metrics {
         Piece.touch_enabled = false;
         Debug.Log("enable");
         list = new List<int>();
-        // The camera array is kept so OnDisable restores the masks in the same order; destroyed
-        // cameras are skipped.
+        // The camera array is kept so OnDisable restores the masks in the same order, one saved
+        // mask per camera; destroyed cameras are skipped with theirs.
         cameras = Camera.allCameras;
         foreach ( Camera c in cameras ) {
             UICamera listener = c.gameObject.GetComponent<UICamera> ();
+            list.Add(listener == null ? 0 : (int)listener.eventReceiverMask);
             if (listener == null) {
                 continue;
             }
             if (listener == camera)
                 continue;
-            list.Add(listener.eventReceiverMask);
             listener.eventReceiverMask = (LayerMask)0;
         }
     }
@@ -385,6 +386,7 @@ public class movsListScript : MonoBehaviour, Metrics {
         Debug.Log("disable");
         int i = 0;
         foreach (Camera c in cameras) {
+            int mask = list[i++];
             if ( !c )
                 continue;
             UICamera listener = c.gameObject.GetComponent<UICamera>();
@@ -393,7 +395,7 @@ public class movsListScript : MonoBehaviour, Metrics {
             }
             if (listener == camera)
                 continue;
-            listener.eventReceiverMask = list[i++];
+            listener.eventReceiverMask = mask;
         }
     }
 }

@@ -142,6 +142,25 @@ namespace Tests {
 		}
 
 		[Fact]
+		public void ALoadedGameKeepsItsOwnRulesOverALeftGame() {
+			Start(6);
+			Do("drag 1 1 2 2");
+			string board = Board();
+			Do("click OnSaveGame");
+			PlayerPrefs.SetInt("last_game", 0);
+			Engine.Reset();
+			Start(8);
+			Do("drag 2 2 3 3");
+			Do("drag 5 5 4 4");
+			PlayerPrefs.Save();
+			Engine.Reset();
+			CheckersRules.savedGame = new SavedGame(0);
+			Start(8);
+			Assert.Equal(6, CheckersRules.size);
+			Assert.Equal(board, Board());
+		}
+
+		[Fact]
 		public void G9_TheReplayStepsThroughTheMoves() {
 			Start(8);
 			Do("drag 2 2 3 3");
@@ -161,6 +180,14 @@ namespace Tests {
 			Assert.Equal(UIWidget.Pivot.TopLeft, replay.spriteSelected.pivot);
 			s = Do("click onHideReplay");
 			Assert.Contains("OnClickMenu", s);
+			// Opened again after stepping to the last move, it starts over from the first.
+			Do("drag 6 6 5 5");
+			Do("click OnClickMenu");
+			Do("click onShowReplay");
+			Do("click onLst");
+			Do("click onHideReplay");
+			Do("click OnClickMenu");
+			Assert.Contains("replay 5 . b . b . b . b\nreplay 4 . . . . . . . .\nreplay 3 . . . w . . . .", Do("click onShowReplay"));
 		}
 
 		[Fact]
