@@ -759,11 +759,12 @@ public class Cloud : MonoBehaviour {
             if (index < 0 || index > b.Length - 8) return;
             int cloudLenX = Mathf.Min(sizeX, BitConverter.ToInt32(b, index));
             index += 4;
-            int cloudLenY = Mathf.Min(sizeY, BitConverter.ToInt32(b, index));
+            int storedLenY = BitConverter.ToInt32(b, index);
+            int cloudLenY = Mathf.Min(sizeY, storedLenY);
             index += 4;
-            // The row count is capped so that rows times cloudLenY ints fit in the remaining
-            // bytes. The check on cloudLenY avoids dividing by zero.
-            if (cloudLenY > 0) cloudLenX = Mathf.Min(cloudLenX, (b.Length - index) / 4 / cloudLenY);
+            // The row count is capped so that rows of storedLenY ints fit in the remaining bytes.
+            // The check on storedLenY avoids dividing by zero.
+            if (storedLenY > 0) cloudLenX = Mathf.Min(cloudLenX, (b.Length - index) / 4 / storedLenY);
             // on prend en compte le minimum des deux variables ...
             for (int i = 0; i < cloudLenX; i++)
             {
@@ -781,6 +782,8 @@ public class Cloud : MonoBehaviour {
                             break;
                     }
                 }
+                // Stored columns past the local grid are skipped.
+                index += 4 * (storedLenY - cloudLenY);
             }
         }
 
@@ -830,10 +833,11 @@ public class Cloud : MonoBehaviour {
             if (index < 0 || index > b.Length - 8) return;
             int cloudLenX = Mathf.Min(sizeX, BitConverter.ToInt32(b, index));
             index += 4;
-            int cloudLenY = Mathf.Min(sizeY, BitConverter.ToInt32(b, index));
+            int storedLenY = BitConverter.ToInt32(b, index);
+            int cloudLenY = Mathf.Min(sizeY, storedLenY);
             index += 4;
             // This is the same cap as in the int grid, but with one byte per cell.
-            if (cloudLenY > 0) cloudLenX = Mathf.Min(cloudLenX, (b.Length - index) / cloudLenY);
+            if (storedLenY > 0) cloudLenX = Mathf.Min(cloudLenX, (b.Length - index) / storedLenY);
             // on prend en compte le minimum des deux variables ...
             for (int i = 0; i < cloudLenX; i++)
             {
@@ -850,6 +854,7 @@ public class Cloud : MonoBehaviour {
                             break;
                     }
                 }
+                index += storedLenY - cloudLenY;
             }
         }
 

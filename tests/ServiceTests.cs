@@ -338,6 +338,36 @@ namespace Tests {
 			Assert.Equal(expected, get());
 		}
 
+		/// <summary>A grid saved 2 x 3 in the cloud merges into a local 2 x 2 grid cell by cell: cell 1,0 stays in its row.</summary>
+		[Theory]
+		[InlineData("grid")]
+		[InlineData("marks")]
+		public void AGridSavedWithMoreColumnsMergesEachCellInItsPlace(string kind) {
+			Prefs p = Obj("Prefs").AddComponent<Prefs>();
+			Cloud.Data cloud, local;
+			Action<int> set;
+			Func<int> get;
+			if(kind == "grid") {
+				var g = new ScriptFieldPlayerPreferenceArray2DInt { mb = p, field = "grid" };
+				cloud = new Cloud.PlayerPreferenceArray2DInt { pref = g, sizeX = 2, sizeY = 3 };
+				local = new Cloud.PlayerPreferenceArray2DInt { pref = g, sizeX = 2, sizeY = 2 };
+				set = v => g.f[1, 0] = v;
+				get = () => g.f[1, 0];
+			} else {
+				var m = new ScriptFieldPlayerPreferenceArray2DBool { mb = p, field = "marks" };
+				cloud = new Cloud.PlayerPreferenceArray2DBool { pref = m, sizeX = 2, sizeY = 3 };
+				local = new Cloud.PlayerPreferenceArray2DBool { pref = m, sizeX = 2, sizeY = 2 };
+				set = v => m.f[1, 0] = v == 1;
+				get = () => m.f[1, 0] ? 1 : 0;
+			}
+			set(1);
+			byte[] bytes = new byte[cloud.length()];
+			cloud.fill(bytes, 0);
+			set(0);
+			local.sync(bytes, 0, null);
+			Assert.Equal(1, get());
+		}
+
 		[Fact]
 		public void P3_AchievementsFollowPreferencesTheLoadedStepsAndAFinishedGame() {
 			Prefs prefs = null;
