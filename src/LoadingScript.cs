@@ -101,6 +101,7 @@ public class LoadingScript : MonoBehaviour
         if (toActiveTouch)
         {
             thisCam.eventReceiverMask = thisCamMasq;
+            toActiveTouch = false;
         }
     }
 
@@ -146,7 +147,7 @@ public class LoadingScript : MonoBehaviour
                 }
             }
 
-            Destroy(ReplayScript.exActif);
+            Destroy(ReplayScript.exActif.gameObject);
             ReplayScript.exActif = null;
         }
         barre.SetActive(false);

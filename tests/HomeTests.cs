@@ -138,7 +138,8 @@ namespace Tests {
 			Do("click OnErase");
 			Do("click OnDelete");
 			Do("click selectMe(Clone) 1");
-			Do("click OnErase");
+			// The list takes no taps while the delete dialog is open, the second time too.
+			Assert.EndsWith("buttons: OnDelete OnCancelDelete", Do("click OnErase").TrimEnd());
 			s = Do("click OnDelete");
 			Assert.StartsWith("scene home", s);
 			Assert.Equal(0, SavedGame.npvp());
