@@ -48,9 +48,8 @@ public class ColorHsl
 		float segment = 0;
 		
 		if (cMax == c.r) {
-			// For pure grey diff is zero and the hue becomes NaN, and NaN cast to int gives no
-			// defined hue.
-			segment = ((c.g - c.b) / diff) % 6;
+			// Grey, where diff is zero, keeps the hue 0.
+			segment = diff == 0 ? 0 : ((c.g - c.b) / diff) % 6;
 			if (segment < 0) { segment += 6; }
 		} else if (cMax == c.g) {
 			segment = ((c.b - c.r) / diff) + 2;
@@ -118,9 +117,8 @@ public class ColorHsl
 	public Color getRGBColor() {
 		//Chroma
 		float c = _s * (1 - Mathf.Abs((2 * _l) - 1));
-		// A hue of exactly 360 gives h=6, where no branch matches, so the result is grey at
-		// lightness l.
-		float h = (float) _h / 60;
+		// A hue of 360 is the same as 0.
+		float h = (float) (_h % 360) / 60;
 		float x = c * (1 - Mathf.Abs((h % 2) - 1));
 		float r = 0;
 		float g = 0;

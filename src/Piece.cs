@@ -214,6 +214,8 @@ public class Piece : MonoBehaviour
 
     public void dragBegin()
     {
+        if (!touch_enabled)
+            return;
         shadow.color = new Color32(255, 255, 255, 128);
         shadow.transform.localPosition = new Vector3(0.1f, -0.1f, 0f);
         ui.transform.localPosition = new Vector3(0f, 0.1f, 0f);
@@ -223,8 +225,6 @@ public class Piece : MonoBehaviour
         // The lifted look above is applied even when the checks below refuse the drag.
         if (selected != null && selected == this) return;
         if (indrag)
-            return;
-        if (!touch_enabled)
             return;
         if (!isDragable())
             return;

@@ -104,8 +104,8 @@ public class SpriteSizeBetween1 : MonoBehaviour {
 		n--;
 		if(n==0)
 		{
-			// The last step keeps the upper bound, with z left at 1.
-			transform.localScale=f2*Vector3.up+f2*Vector3.right+Vector3.forward;
+			// The last step keeps the lower bound, the largest that fitted, with z left at 1.
+			transform.localScale=f1*Vector3.up+f1*Vector3.right+Vector3.forward;
 			return;
 		}
 		float f = (f1+f2)/2;

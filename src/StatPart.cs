@@ -210,8 +210,8 @@ public class StatPart : MonoBehaviour {
 	}
 
 	public static void reset() {
-		// Clears difficulties 0 to 9. It changes the static difficulty, which is put back only on
-		// the bars afterwards.
+		// Clears difficulties 0 to 9, then puts the static difficulty back.
+		int exDifficulty = difficulty;
 		for (int i = 0; i < 10; i++) {
 			difficulty = i; // pour reset toute les difficultees
 			foreach (StatPart sp in list) {
@@ -225,6 +225,7 @@ public class StatPart : MonoBehaviour {
 			PlayerPrefs.SetInt("draw_"+prefKeyWeek(), 0);
 			PlayerPrefs.SetInt("draw_"+prefKey(), 0);
 		}
+		difficulty = exDifficulty;
 		foreach (StatPart sp in list) {
 			sp.difficulty_self = difficulty;
 		}

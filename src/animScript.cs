@@ -16,7 +16,7 @@ public class animScript : MonoBehaviour {
 		n--;
 		if(n==0)
 		{
-			transform.localScale=f2*Vector3.one;
+			transform.localScale=f1*Vector3.one;
 			return;
 		}
 		float f = (f1+f2)/2;

@@ -363,9 +363,9 @@ namespace Tests {
 			Engine.Frame();
 			Assert.Equal(Vector3.zero, logo.transform.localScale);
 			Frames(60);
-			// Its corner, 250 pixels out, may reach 288 from the centre: 1.152, to 1/256; after
-			// one animation length it is e^-0.1 of that.
-			Assert.InRange(logo.transform.localScale.x / Math.Exp(-0.1), 1.152, 1.152 + 1 / 256.0);
+			// Its corner, 250 pixels out, may reach 288 from the centre: 1.152, to 1/256 below;
+			// after one animation length it is e^-0.1 of that.
+			Assert.InRange(logo.transform.localScale.x / Math.Exp(-0.1), 1.152 - 1 / 256.0, 1.152);
 		}
 
 		// The collider covers the label's text, which lies from the pivot: "Play" is 2 x 1.
