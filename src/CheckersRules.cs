@@ -151,6 +151,7 @@ public class CheckersRules : MonoBehaviour, Metrics {
 		}
 		Move m = history[history.Count - 1];
 		history.RemoveAt(history.Count - 1);
+		PlayerPrefs.SetInt("last_game", history.Count);
 		lastPawnMove = m.lastPawnMove;
 		lastPriseCount = m.lastPriseCount;
 		checkUndoButton();
@@ -477,20 +478,19 @@ public class CheckersRules : MonoBehaviour, Metrics {
 				AIPlayWhite = true;
 				AIPlayBlack = false;
 			}
-			// Moves are replayed through tryMove, so the board has to be rebuilt first, and then
-			// again afterwards once capture and crown effects are done.
-			reset();
-			foreach(var m in savedGame.moves) {
-				dataBoard[m.fromX][m.fromY].tryMove(m.toX, m.toY);
-			}
-			playerWhite.remaining = savedGame.timeWhite;
-			playerBlack.remaining = savedGame.timeBlack;
+			// The settings come first: the first replayed move stores them for a resume.
 			PlayerScript.timeAddon = (int)savedGame.timeAddonWhite;
 			PlayerScript.initialTime = (int)savedGame.initialTime;
 			if(AIPlayBlack || AIPlayWhite) {
 				PlayerScript.timeAddon = -1;
 				PlayerScript.initialTime = -1;
 				difficulty = savedGame.aiLvl;
+			}
+			// Moves are replayed through tryMove, so the board has to be rebuilt first, and then
+			// again afterwards once capture and crown effects are done.
+			reset();
+			foreach(var m in savedGame.moves) {
+				dataBoard[m.fromX][m.fromY].tryMove(m.toX, m.toY);
 			}
 			if(AIPlayBlack) {
 				Common.track("/LoadGame/AiPlayBlack/difficulty_" + difficulty + serparams());
@@ -501,6 +501,8 @@ public class CheckersRules : MonoBehaviour, Metrics {
 			}
 			playerBlack.Start();
 			playerWhite.Start();
+			playerWhite.remaining = savedGame.timeWhite;
+			playerBlack.remaining = savedGame.timeBlack;
 			reset();
 			playerWhite.ai = AIPlayWhite;
 			playerBlack.ai = AIPlayBlack;

@@ -156,6 +156,10 @@ namespace Tests {
 			s = Do("click OnLoadGame");
 			Assert.Contains("2 w . . . . .", s);
 			Assert.Equal(3, CheckersRules.difficulty);
+			// Left at once, the loaded game comes back at its own level.
+			Home();
+			Do("click continue_last_game");
+			Assert.Equal(3, CheckersRules.difficulty);
 		}
 
 		[Fact]

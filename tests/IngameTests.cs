@@ -90,6 +90,11 @@ namespace Tests {
 			Do("click OnClickBackIngame");
 			Assert.Equal(first, Board());
 			Assert.True(rules.WhiteToPlay);
+			// Left now, the game starts over.
+			PlayerPrefs.Save();
+			Engine.Reset();
+			Start(6, aiBlack: true);
+			Assert.Equal(first, Board());
 		}
 
 		[Fact]
@@ -144,6 +149,7 @@ namespace Tests {
 		[Fact]
 		public void ALoadedGameKeepsItsOwnRulesOverALeftGame() {
 			Start(6);
+			Do("wait 10");
 			Do("drag 1 1 2 2");
 			string board = Board();
 			Do("click OnSaveGame");
@@ -158,6 +164,8 @@ namespace Tests {
 			Start(8);
 			Assert.Equal(6, CheckersRules.size);
 			Assert.Equal(board, Board());
+			// White's clock as saved: 300 s, less the 10 s and the drag, plus the 5 s bonus.
+			Assert.InRange(rules.player1.remaining, 290, 296);
 		}
 
 		[Fact]
