@@ -407,6 +407,9 @@ public class CheckersRules : MonoBehaviour, Metrics {
 			pawnColor = (Piece.Color)PlayerPrefs.GetInt("last_game_pawnColor");
 		}
 		Piece.touch_enabled = true;
+		// A multi-capture or a selection of the previous game ends with it.
+		Piece.mustFrom = null;
+		Piece.selected = null;
 		if(AIPlayWhite || AIPlayBlack) {
 			PlayerScript.initialTime = -1;
 			ui.selectorMode.pictures[1].picture = null;

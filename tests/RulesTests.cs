@@ -81,6 +81,19 @@ namespace Tests {
 		}
 
 		[Fact]
+		public void AGameLeftInAMultiCaptureLeavesTheNextOneFree() {
+			Start(6);
+			Place(Empty, ". . . b . .", Empty, ". b . . . .", "w . . . . .", Empty);
+			Assert.True(Move(0, 1, 2, 3));
+			Do("key escape");
+			Do("click onHome");
+			Do("click SetTwoPlayers");
+			Do("click onPlay");
+			Do("drag 2 2 3 3");
+			Assert.False(rules.dataBoard[3][3] == null);
+		}
+
+		[Fact]
 		public void AManIsCrownedOnlyAtTheEndOfItsTurn() {
 			CheckersRules.take_rev = true;
 			Start(6);
