@@ -130,6 +130,9 @@ public class LoadingScript : MonoBehaviour
             // The index must match the list position; all indices are renumbered below after
             // removal.
             listReplay.RemoveAt(ReplayScript.exActif.index);
+            // The later saved games moved down one slot, also those not built yet.
+            len--;
+            i--;
             exV = Vector3.zero;
             int j = 0;
             foreach (ReplayScript s in listReplay)

@@ -149,7 +149,8 @@ public class movsListScript : MonoBehaviour, Metrics {
             spriteSelected.gameObject.SetActive(false);
         }
 
-        this.li_moves = li_moves;
+        // A copy, so that a move played while the replay is open gets no row.
+        this.li_moves = new List<Move>(li_moves);
 		// One row per white/black move pair; e.g. 5 moves give 3 rows, and the last one hides its
 		// second label.
 		movesList = new List<MovePresentationScript>((li_moves.Count+1)/2);
