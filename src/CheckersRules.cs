@@ -69,8 +69,7 @@ public class CheckersRules : MonoBehaviour, Metrics {
 
 	public void onChangeDifficulty(object o) {
 		string s = o as string;
-		int i = Int32.Parse(s);
-		new_difficulty = i;
+		new_difficulty = Int32.Parse(s);
 	}
 
 	public void OnPlayNewDifficulty() {
@@ -349,10 +348,9 @@ public class CheckersRules : MonoBehaviour, Metrics {
 
 	public void OnChangeMode(object newMode) {
 		var a = newMode as string;
-		var i = Int32.Parse(a);
-		var j = (Mode2Players)i;
-		mode2players = j;
-		if(j == Mode2Players.J1_Vs_J2) {
+		var mode = (Mode2Players)Int32.Parse(a);
+		mode2players = mode;
+		if(mode == Mode2Players.J1_Vs_J2) {
 			if(!AIPlayBlack && !AIPlayWhite) {
 				// The board only turns between turns when both players are human. Otherwise it
 				// keeps its fixed base angle.
@@ -651,10 +649,10 @@ public class CheckersRules : MonoBehaviour, Metrics {
 		if(dataBoard[x][y] == null) return;
 		List<Move> highlight_moves = new List<Move>();
 		dataBoard[x][y].allMoves(highlight_moves);
-		foreach(Move i in highlight_moves) {
-			highlight[i.toX][i.toY].enabled = true;
-			highlight[i.toX][i.toY].spriteName = "Mark_Move";
-			HighlightZORDER(i.toX, i.toY);
+		foreach(Move m in highlight_moves) {
+			highlight[m.toX][m.toY].enabled = true;
+			highlight[m.toX][m.toY].spriteName = "Mark_Move";
+			HighlightZORDER(m.toX, m.toY);
 		}
 		highlight[x][y].enabled = true;
 		highlight[x][y].spriteName = "Mark_Selected";
@@ -700,7 +698,7 @@ public class CheckersRules : MonoBehaviour, Metrics {
 		}
 	}
 
-	int n = 0;
+	int frameCount = 0;
 
 	void Update() {
 		if(Input.GetKeyDown(KeyCode.Escape)) {
@@ -712,11 +710,11 @@ public class CheckersRules : MonoBehaviour, Metrics {
 				showBackConfirm();
 			}
 		}
-		++n;
+		++frameCount;
 		// Set-up is spread over frames: camera rect on frame 2, grid and sprites on frame 4, game
 		// loading on frame 5. Loading needs the grid and playerWhite/playerBlack from earlier
 		// frames.
-		if(n == 4) {
+		if(frameCount == 4) {
 			supersizeme();
 			for(int i = 0; i < li.Count; i++) {
 				li[i].resetBitmap();
@@ -742,13 +740,13 @@ public class CheckersRules : MonoBehaviour, Metrics {
 			}
 			playerWhite.ToPlay();
 			playerBlack.OtherToPlay();
-		} else if(n == 2) {
-			Vector2 pt1 = ui.boundBottomUICamera.GetComponent<Camera>().WorldToViewportPoint(ui.bottom_point_ref.transform.position);
-			Vector2 pt2 = UICamera.GetComponent<Camera>().WorldToViewportPoint(player1.bound.transform.position);
-			pt2 *= UICamera.GetComponent<Camera>().rect.height;
-			pt1 *= ui.boundBottomUICamera.GetComponent<Camera>().rect.height;
-			mainCamera.GetComponent<Camera>().rect = new Rect(0, pt1.y + ui.boundBottomUICamera.GetComponent<Camera>().rect.y, mainCamera.GetComponent<Camera>().rect.width, pt2.y - pt1.y + ui.boundBottomUICamera.GetComponent<Camera>().rect.height - UICamera.GetComponent<Camera>().rect.height);
-		} else if(n == 5) {
+		} else if(frameCount == 2) {
+			Vector2 bottomPoint = ui.boundBottomUICamera.GetComponent<Camera>().WorldToViewportPoint(ui.bottom_point_ref.transform.position);
+			Vector2 topPoint = UICamera.GetComponent<Camera>().WorldToViewportPoint(player1.bound.transform.position);
+			topPoint *= UICamera.GetComponent<Camera>().rect.height;
+			bottomPoint *= ui.boundBottomUICamera.GetComponent<Camera>().rect.height;
+			mainCamera.GetComponent<Camera>().rect = new Rect(0, bottomPoint.y + ui.boundBottomUICamera.GetComponent<Camera>().rect.y, mainCamera.GetComponent<Camera>().rect.width, topPoint.y - bottomPoint.y + ui.boundBottomUICamera.GetComponent<Camera>().rect.height - UICamera.GetComponent<Camera>().rect.height);
+		} else if(frameCount == 5) {
 			checksavedGame();
 		}
 		// The board turns by easing toward addonRotation, with 5% of the remaining angle each
@@ -1142,19 +1140,19 @@ public class CheckersRules : MonoBehaviour, Metrics {
 	static bool aiInPlay = false;
 
 	class AIThread {
-		public CheckersRules r;
+		public CheckersRules rules;
 		static bool initialized = false;
 		public bool ready = false;
-		private int move = 0;
-		Move moveM = null;
+		private int moveCode = 0;
+		Move randomMove = null;
 		public Thread thread;
 
 		/// <summary>
 		/// The search starts right away on a background thread. Its result is only applied from
 		/// Update, on the main thread, once ready is true.
 		/// </summary>
-		public AIThread(CheckersRules r) {
-			this.r = r;
+		public AIThread(CheckersRules rules) {
+			this.rules = rules;
 			thread = new Thread(this.run);
 			thread.Priority = System.Threading.ThreadPriority.Highest;
 			Thread.CurrentThread.Priority = System.Threading.ThreadPriority.Lowest;
@@ -1178,17 +1176,17 @@ public class CheckersRules : MonoBehaviour, Metrics {
 				if(!initialized) {
 					initialized = true;
 				}
-				ulong white = r.get_long(Piece.Color.White, false);
-				ulong whiteQ = r.get_long(Piece.Color.White, true);
+				ulong white = rules.get_long(Piece.Color.White, false);
+				ulong whiteQ = rules.get_long(Piece.Color.White, true);
 
-				ulong black = r.get_long(Piece.Color.Black, false);
-				ulong blackQ = r.get_long(Piece.Color.Black, true);
+				ulong black = rules.get_long(Piece.Color.Black, false);
+				ulong blackQ = rules.get_long(Piece.Color.Black, true);
 
-				ulong r0 = r.get_long(true);
+				ulong enRafle = rules.get_long(true);
 				if(Piece.mustFrom != null) {
-					move = ai.getMove(white, black, whiteQ, blackQ, r0, Piece.mustFrom.caseX, Piece.mustFrom.caseY, 0);
+					moveCode = ai.getMove(white, black, whiteQ, blackQ, enRafle, Piece.mustFrom.caseX, Piece.mustFrom.caseY, 0);
 				} else {
-					move = ai.getMove(white, black, whiteQ, blackQ, r0, -1, -1, 0);
+					moveCode = ai.getMove(white, black, whiteQ, blackQ, enRafle, -1, -1, 0);
 				}
 				inCompute = false;
 				ready = true;
@@ -1201,9 +1199,9 @@ public class CheckersRules : MonoBehaviour, Metrics {
 		void randMove() {
 			System.Random ran = new System.Random();
 			List<Move> l = new List<Move>();
-			for(int j = 0; j < r.li.Count; j++) {
-				Piece p = r.li[j];
-				if((p.color == Piece.Color.White) == r.WhiteToPlay) {
+			for(int j = 0; j < rules.li.Count; j++) {
+				Piece p = rules.li[j];
+				if((p.color == Piece.Color.White) == rules.WhiteToPlay) {
 					p.allMoves(l);
 				}
 			}
@@ -1213,8 +1211,8 @@ public class CheckersRules : MonoBehaviour, Metrics {
 				ready = true;
 				return;
 			}
-			int move = ran.Next() % l.Count;
-			moveM = l[move];
+			int index = ran.Next() % l.Count;
+			randomMove = l[index];
 			inCompute = false;
 			ready = true;
 		}
@@ -1229,8 +1227,8 @@ public class CheckersRules : MonoBehaviour, Metrics {
 		}
 
 		public void apply() {
-			if(moveM != null) {
-				r.dataBoard[moveM.fromX][moveM.fromY].tryMove(moveM.toX, moveM.toY);
+			if(randomMove != null) {
+				rules.dataBoard[randomMove.fromX][randomMove.fromY].tryMove(randomMove.toX, randomMove.toY);
 			} else if(Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.WP8Player) {
 				int fromx;
 				int fromy;
@@ -1240,19 +1238,19 @@ public class CheckersRules : MonoBehaviour, Metrics {
 				// among dark squares, tens = source row, hundreds = target column index, thousands
 				// = target row. For example, 3210 gives from (0*2+1%2, 1) = (1,1) and to (2*2+3%2,
 				// 3) = (5,3).
-				convert((move % 10), (move / 10) % 10, out fromx, out fromy);
-				convert((move / 100) % 10, (move / 1000) % 10, out tox, out toy);
+				convert((moveCode % 10), (moveCode / 10) % 10, out fromx, out fromy);
+				convert((moveCode / 100) % 10, (moveCode / 1000) % 10, out tox, out toy);
 				// An out-of-range source, an empty source square or a refused move falls back to a
-				// random legal move, which sets moveM. The next Update then applies that move,
+				// random legal move, which sets randomMove. The next Update then applies that move,
 				// because the thread is kept while aiInPlay is still true.
-				if(fromx < 0 || fromx >= r.dataBoard.Length || fromy < 0 || fromy >= r.dataBoard[fromx].Length || r.dataBoard[fromx][fromy] == null || r.dataBoard[fromx][fromy].tryMove(tox, toy) == false) {
+				if(fromx < 0 || fromx >= rules.dataBoard.Length || fromy < 0 || fromy >= rules.dataBoard[fromx].Length || rules.dataBoard[fromx][fromy] == null || rules.dataBoard[fromx][fromy].tryMove(tox, toy) == false) {
 					randMove();
 					return;
 				}
 			}
-			r.checkState();
+			rules.checkState();
 			aiInPlay = false;
-			r.thread = null;
+			rules.thread = null;
 		}
 	}
 }

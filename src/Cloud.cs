@@ -327,10 +327,9 @@ public class Cloud : MonoBehaviour {
         // résolution uniquement sur certaine variables
 
         // recupere la version du cloud et l'intégre dans celle du jeu ...
-        byte[] dataCloud = serverData;
         // The assignment merges the server bytes into the local values. The getter then serializes
         // the merged result, and that result is what gets sent as the resolution.
-        data = dataCloud;
+        data = serverData;
 
         // et on envoi le resultat du resolve
         AndroidPlugin.GameServices.AppState.resolve(stateKey, resolvedVersion, data);

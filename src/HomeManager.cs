@@ -247,26 +247,22 @@ public class HomeManager: MonoBehaviour
     public void onChangeBoardSize(object o)
     {
         string s = (string)o;
-        int m = int.Parse(s);
-        CheckersRules.size = m;
+        CheckersRules.size = int.Parse(s);
     }
 
     public void OnBackwardCaptures(GameObject g)
     {
-        bool a = g.GetComponent<UICheckbox>().isChecked;
-        CheckersRules.take_rev = a;
+        CheckersRules.take_rev = g.GetComponent<UICheckbox>().isChecked;
     }
 
     public void OnLongDames(GameObject g)
     {
-        bool a = g.GetComponent<UICheckbox>().isChecked;
-        CheckersRules.long_dames = a;
+        CheckersRules.long_dames = g.GetComponent<UICheckbox>().isChecked;
     }
 
     public void OnMustCapture(GameObject g)
     {
-        bool a = g.GetComponent<UICheckbox>().isChecked;
-        CheckersRules.must_take = a;
+        CheckersRules.must_take = g.GetComponent<UICheckbox>().isChecked;
     }
 
     public void OnChangeTimerMoves(object o)
@@ -278,8 +274,7 @@ public class HomeManager: MonoBehaviour
             PlayerScript.timeAddon = -1;
             return;
         }
-        int m = int.Parse(s);
-        PlayerScript.timeAddon = m;
+        PlayerScript.timeAddon = int.Parse(s);
     }
 
     public void onPlay()
@@ -394,15 +389,15 @@ public class HomeManager: MonoBehaviour
 
     public void share()
     {
-        string n = TextManager.translate["Checkers"];
-        string m = TextManager.translate["I love playing %1s ! I highly recommend you download it : %2s"];
-        m = m.Replace("%1s", n);
-        m = m.Replace("%2s", "http://goo.gl/NNb2m7");
+        string gameName = TextManager.translate["Checkers"];
+        string message = TextManager.translate["I love playing %1s ! I highly recommend you download it : %2s"];
+        message = message.Replace("%1s", gameName);
+        message = message.Replace("%2s", "http://goo.gl/NNb2m7");
         Common.achievement("com.renrivan.game.Checkers2.Share");
         // Also replaces the positional form of the placeholder, as some translations may use it.
-        m = m.Replace("%1$s", n);
-        Debug.Log(m);
-        PluginScript.Instance.share(m, TextManager.translate["share_subject"].Replace("%1$s", n), TextManager.translate["share_title"].Replace("%1$s", n), "http://goo.gl/NNb2m7");
+        message = message.Replace("%1$s", gameName);
+        Debug.Log(message);
+        PluginScript.Instance.share(message, TextManager.translate["share_subject"].Replace("%1$s", gameName), TextManager.translate["share_title"].Replace("%1$s", gameName), "http://goo.gl/NNb2m7");
     }
 
     private void OnShowSaved()
@@ -410,13 +405,13 @@ public class HomeManager: MonoBehaviour
         LoadSceneScript.LoadLevel("sceneLoadGame");
     }
 
-    int n = 0;
+    int frameCount = 0;
 
     // Update is called once per frame
     void Update()
     {
-        n++;
-        if (n == 1 && !Conf.isOBRETIX)
+        frameCount++;
+        if (frameCount == 1 && !Conf.isOBRETIX)
         {
             Common.track("/Home");
             PluginScript.Instance.showPromo();
@@ -428,7 +423,7 @@ public class HomeManager: MonoBehaviour
             rulesGameObject.gameObject.SetActive(false);
             back.SetActive(false);
         }
-        else if (n == 2)
+        else if (frameCount == 2)
         {
             GetComponentInChildren<UICamera>().eventReceiverMask = GetComponentInChildren<Camera>().cullingMask;
         }

@@ -87,8 +87,8 @@ public class Piece : MonoBehaviour
 
     public Vector3 normalScale;
     public static bool touch_enabled = true;
-    int n = 0;
-    static System.Random r = new System.Random();
+    int frameCount = 0;
+    static System.Random random = new System.Random();
     bool dragued = false;
 
     public UISprite shadow;
@@ -115,12 +115,12 @@ public class Piece : MonoBehaviour
 
         if (metrics == null)
             return;
-        n++;
+        frameCount++;
         // The sprite variant is picked once, on the first frame with metrics, so each piece keeps
         // one random look.
-        if (n == 1)
+        if (frameCount == 1)
         {
-            id = r.Next() % 4;
+            id = random.Next() % 4;
             resetBitmap();
         }
         if (!indrag)
@@ -132,7 +132,7 @@ public class Piece : MonoBehaviour
             Vector3 target = metrics.zero() + metrics.dx() * Vector3.right * caseX + metrics.dy() * Vector3.up * (caseY + 0.5f);
             // The first nine frames snap to the square so new pieces do not fly in from the
             // origin.
-            if (n < 10)
+            if (frameCount < 10)
             {
                 transform.localPosition = target;
             }
@@ -384,14 +384,14 @@ public class Piece : MonoBehaviour
         if (mustFrom != null && mustFrom != this)
             return false;
 
-        bool snd_take = false;
+        bool anyCanTake = false;
         if (CheckersRules.must_take)
         {
             foreach (Piece p in rules.li)
             {
                 if (p.canTake())
                 {
-                    snd_take = true;
+                    anyCanTake = true;
                 }
             }
         }
@@ -405,13 +405,13 @@ public class Piece : MonoBehaviour
 
         if (CheckersRules.long_dames && kind == Kind.Reine)
         {
-            int k1 = x - caseX;
-            int k2 = y - caseY;
-            if (k1 * k1 != k2 * k2)
+            int offsetX = x - caseX;
+            int offsetY = y - caseY;
+            if (offsetX * offsetX != offsetY * offsetY)
                 return false;
 
-            int sx = (k1 < 0) ? -1 : +1;
-            int sy = (k2 < 0) ? -1 : +1;
+            int sx = (offsetX < 0) ? -1 : +1;
+            int sy = (offsetY < 0) ? -1 : +1;
 
 
             Piece pTake = null;
@@ -440,7 +440,7 @@ public class Piece : MonoBehaviour
             {
                 if (mustFrom != null)
                     return false;
-                if (snd_take)
+                if (anyCanTake)
                     return false;
             }
 
@@ -487,7 +487,7 @@ public class Piece : MonoBehaviour
         if (mustFrom != null)
             return false;
 
-        if (snd_take)
+        if (anyCanTake)
             return false;
 
         return true;
@@ -531,9 +531,9 @@ public class Piece : MonoBehaviour
         // promotion and the turn change wait.
         if (mov.p)
         {
-            List<Move> li1 = new List<Move>();
-            allMoves(li1);
-            foreach (Move mov2 in li1)
+            List<Move> nextMoves = new List<Move>();
+            allMoves(nextMoves);
+            foreach (Move mov2 in nextMoves)
             {
                 if (mov2.p != mov.p && mov2.p != null)
                     encore = true;
@@ -615,8 +615,7 @@ public class Piece : MonoBehaviour
         Vector3 target = metrics.zero() + metrics.dx() * Vector3.right * caseX + metrics.dy() * Vector3.up * (caseY + 0.5f);
         Vector3 dif = target - transform.localPosition;
 
-        float mag = dif.sqrMagnitude;
-        return mag > 3f;
+        return dif.sqrMagnitude > 3f;
     }
 
     public static Piece selected;

@@ -317,30 +317,30 @@ public class SavedGame
 		l = System.BitConverter.ToInt64(b, 0);
 	}
 
-	private void writeFloat (Stream fileStream, float l)
+	private void writeFloat (Stream fileStream, float value)
 	{
-		byte[] b = System.BitConverter.GetBytes(l);
+		byte[] b = System.BitConverter.GetBytes(value);
 		fileStream.Write(b, 0, 4);
 	}
 	
-	private void readFloat (Stream fileStream, out float l)
+	private void readFloat (Stream fileStream, out float value)
 	{
 		byte[] b = new byte[4];
 		fileStream.Read(b, 0, 4);
-		l = System.BitConverter.ToSingle(b, 0);
+		value = System.BitConverter.ToSingle(b, 0);
 	}
 
-	private void writeBool (Stream fileStream, bool i)
+	private void writeBool (Stream fileStream, bool value)
 	{
-		fileStream.WriteByte((byte)(i ? 1 : 0));
+		fileStream.WriteByte((byte)(value ? 1 : 0));
 	}
 	
-	private void readBool (Stream fileStream, out bool i)
+	private void readBool (Stream fileStream, out bool value)
 	{
 		byte[] b = new byte[1];
 		fileStream.Read(b, 0, 1);
 		// Only a byte equal to 1 reads as true.
-		i = (b[0]==1);
+		value = (b[0]==1);
 	}
 
 };

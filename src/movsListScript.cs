@@ -118,8 +118,7 @@ public class movsListScript : MonoBehaviour, Metrics {
         
         //initialisation des positions des milieux de liste.
         if (movesList.Count > 0 ) {
-            UIAnchor o = movesList[0].GetComponent<UIAnchor>();
-            o.enabled = false;
+            movesList[0].GetComponent<UIAnchor>().enabled = false;
 			movesList[0].transform.localPosition = new Vector3(movesList[0].transform.localPosition.x, movesList[0].transform.localPosition.y,0);
         }
         foreach ( MovePresentationScript m in movesList ) {
@@ -154,8 +153,8 @@ public class movsListScript : MonoBehaviour, Metrics {
 		// One row per white/black move pair; e.g. 5 moves give 3 rows, and the last one hides its
 		// second label.
 		movesList = new List<MovePresentationScript>((li_moves.Count+1)/2);
-		MovePresentationScript[] container = movesContainer.GetComponentsInChildren<MovePresentationScript>();
-		foreach ( MovePresentationScript m in container ) {
+		MovePresentationScript[] oldRows = movesContainer.GetComponentsInChildren<MovePresentationScript>();
+		foreach ( MovePresentationScript m in oldRows ) {
 			Destroy(m.gameObject);
 		}
 		if (li != null) {
@@ -210,8 +209,8 @@ public class movsListScript : MonoBehaviour, Metrics {
             // Each row is anchored to the previous row's first sprite, so rows stack into a chain.
             anchorList.widgetContainer = lastC;
 
-            UIAnchor[] array = g.GetComponentsInChildren<UIAnchor>();
-			foreach ( UIAnchor ua in array ) {
+            UIAnchor[] anchors = g.GetComponentsInChildren<UIAnchor>();
+			foreach ( UIAnchor ua in anchors ) {
 				if ( ua.widgetContainer == null )
 					ua.widgetContainer = bg;
 			}
@@ -348,8 +347,8 @@ public class movsListScript : MonoBehaviour, Metrics {
             // offset so the whole chain follows.
             Vector3 oldValue =  movesList[i].transform.localPosition;
             movesList[i].transform.position = v;
-            Vector3 md = movesList[i].transform.localPosition - oldValue;
-            movesList[0].transform.localPosition += md;
+            Vector3 delta = movesList[i].transform.localPosition - oldValue;
+            movesList[0].transform.localPosition += delta;
 			movesList[i].transform.localPosition = new Vector3(movesList[i].transform.localPosition.x, movesList[i].transform.localPosition.y,0);
 			movesList[0].transform.localPosition = new Vector3(movesList[0].transform.localPosition.x, movesList[0].transform.localPosition.y,0);
         }
@@ -377,7 +376,7 @@ public class movsListScript : MonoBehaviour, Metrics {
             }
             if (listener == camera)
                 continue;
-            listener.eventReceiverMask = (LayerMask)0;
+            listener.eventReceiverMask = 0;
         }
     }
     List<int> list;
