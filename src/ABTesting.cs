@@ -19,13 +19,13 @@ public class ABTesting : MonoBehaviour {
 			if ( group_ == 0 ) {
 				group_ = PlayerPrefs.GetInt("abtesting_group");
 				if ( group_ == 0 && !PlayerPrefs.HasKey("abtesting_group") ){
-					int s = 0;
-					foreach ( int i in repartitions ) {
-						s += i;
+					int total = 0;
+					foreach ( int weight in repartitions ) {
+						total += weight;
 					}
 					// Weighted pick; e.g. weights {1,3} give group 0 with a 25% chance. If every
 					// weight is zero, Range returns 0 and the group stays 0.
-					int r = Random.Range(0, s);
+					int r = Random.Range(0, total);
 					for ( int i = 0 ; i < ngroups ; i ++ ) {
 						if ( r < repartitions[i] ) {
 							group_ = i;

@@ -11,12 +11,12 @@ public class AppOfTheDayItem
     public int WeightStart;
     public int WeightEnd;
 
-    public AppOfTheDayItem(string icon, string packageName, string appName, string appStoreID, int weigth)
+    public AppOfTheDayItem(string icon, string packageName, string appName, string appStoreID, int weight)
     {
         Icon = icon;
         PackageName = packageName;
         AppName = appName;
         AppStoreID = appStoreID;
-        Weight = weigth;
+        Weight = weight;
     }
 }

@@ -2,24 +2,23 @@ using UnityEngine;
 using System.Collections.Generic;                 // Needed for generic collections like List<T>
 using System.Runtime.Serialization.Formatters.Binary;
 public class BoardScript : MonoBehaviour {
-    // Use this for initialization
 
     public UICamera piecesCamera;
-    int n;
+    int frameCount;
 	void Start () {
 
     }
 	
 	// Update is called once per frame
 	void Update () {
-        n++;
+        frameCount++;
 
-        // The texture rect is set on the second frame rather than in Start, and n keeps counting
-        // so this runs only once.
-        if (n==2) {
-            UITexture ut= this.gameObject.GetComponent<UITexture>();
+        // The texture rect is set on the second frame rather than in Start, and frameCount keeps
+        // counting so this runs only once.
+        if (frameCount==2) {
+            UITexture texture= this.gameObject.GetComponent<UITexture>();
             // One texture repeat covers ten squares, so a size of 8 gives a rect of 0.8 by 0.8.
-            ut.uvRect = new Rect(0f, 0f, CheckersRules.size / 10f, CheckersRules.size / 10f);
+            texture.uvRect = new Rect(0f, 0f, CheckersRules.size / 10f, CheckersRules.size / 10f);
         }
     }
 

@@ -9,11 +9,11 @@ public class CameraClipBetween : MonoBehaviour {
 	public BoxCollider bottom;
 	
 	void Update () {
-		Vector3 tb1 = top.center - top.size/2f;
-		Vector3 bb2 = bottom.center + bottom.size/2f;
+		Vector3 topMin = top.center - top.size/2f;
+		Vector3 bottomMax = bottom.center + bottom.size/2f;
 		
-		Vector3 point1 = cameraRenderTop.GetComponent<Camera>().WorldToViewportPoint( top.gameObject.transform.TransformPoint(tb1));
-		Vector3 point2 = cameraRenderBottom.GetComponent<Camera>().WorldToViewportPoint( bottom.gameObject.transform.TransformPoint(bb2));
+		Vector3 point1 = cameraRenderTop.GetComponent<Camera>().WorldToViewportPoint( top.gameObject.transform.TransformPoint(topMin));
+		Vector3 point2 = cameraRenderBottom.GetComponent<Camera>().WorldToViewportPoint( bottom.gameObject.transform.TransformPoint(bottomMax));
 		// The bottom edge is pinned to the bottom of the viewport, so point2 is not used.
 		point2 = new Vector2(0,0);
 		UICamera myCam = GetComponent<UICamera>();

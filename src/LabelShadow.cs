@@ -2,21 +2,21 @@ using UnityEngine;
 
 public class LabelShadow : MonoBehaviour {
 	public UILabel label;
-	UILabel t;
-	string s=string.Empty;
+	UILabel shadowLabel;
+	string lastText=string.Empty;
 	// Use this for initialization
 	void Start () {
-		t = gameObject.GetComponent<UILabel>();
+		shadowLabel = gameObject.GetComponent<UILabel>();
 	}
 	
 	// Update is called once per frame
 	void Update () {
-		string ss = label.text;
+		string text = label.text;
 		// Copies only when the text changes, so the shadow label is not rewritten every frame.
-		if(!s.Equals(ss))
+		if(!lastText.Equals(text))
 		{
-			s=ss;
-			t.text=ss;
+			lastText=text;
+			shadowLabel.text=text;
 		}
 	}
 }

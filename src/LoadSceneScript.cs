@@ -7,11 +7,11 @@ using UnityEngine;
 public class LoadSceneScript : MonoBehaviour
 {
 
-    static string loadLevel__ = "home";
+    static string levelToLoad = "home";
 
-    public static void LoadLevel(string i)
+    public static void LoadLevel(string level)
     {
-        loadLevel__ = i;
+        levelToLoad = level;
         Common.DisableCameras();
         Application.LoadLevel("Loading");
     }
@@ -26,7 +26,7 @@ public class LoadSceneScript : MonoBehaviour
         {
             return;
         }
-        Application.LoadLevelAsync(loadLevel__);
+        Application.LoadLevelAsync(levelToLoad);
         loaded = true;
     }
 }

@@ -11,18 +11,18 @@ public class PieceSprite : MonoBehaviour
     /// Builds names such as "Pawn_W01": id is made 1-based and given a 0 prefix, so it only fits
     /// ids 0 to 8.
     /// </summary>
-    public static string spriteName(int id, Piece.Color color_, Piece.Kind kind_, UIAtlas atlas)
+    public static string spriteName(int id, Piece.Color color, Piece.Kind kind, UIAtlas atlas)
     {
 
-        string color__ = color_ == Piece.Color.White ? "W" : "B";
+        string colorLetter = color == Piece.Color.White ? "W" : "B";
         id++;
-        switch (kind_)
+        switch (kind)
         {
             case Piece.Kind.Pion:
-                return "Pawn_" + color__ + "0" + id ;
+                return "Pawn_" + colorLetter + "0" + id ;
 
             case Piece.Kind.Reine:
-                return "King_" + color__ + "0" + id;
+                return "King_" + colorLetter + "0" + id;
             default:
                 break;
         }

@@ -19,14 +19,14 @@ public class SettingsHome : MonoBehaviour {
 	void OnEnable () {
 		if (toDisable != null) {
 			// The event mask is saved here and restored in OnDisable.
-			masque = (int)toDisable.eventReceiverMask;
+			masque = toDisable.eventReceiverMask;
 			toDisable.eventReceiverMask = 0;
 		}
 		// setup animation
 		if (tween != null && UIRoot.list.Count > 0) {
 			// The screen width in UI units: activeHeight divided by the screen height gives units
 			// per pixel.
-			float wRatio = (float)UIRoot.list[0].activeHeight / (float)Screen.height;
+			float wRatio = (float)UIRoot.list[0].activeHeight / Screen.height;
 			// width in screen
 			float wReal = Mathf.Ceil(Screen.width * wRatio);		
 			// anime:
@@ -38,7 +38,7 @@ public class SettingsHome : MonoBehaviour {
 
 	void OnDisable () {
 		if (toDisable != null) {
-			toDisable.eventReceiverMask = (LayerMask)masque;
+			toDisable.eventReceiverMask = masque;
 		}
 		if (action != null) { action(); }
 		// reset callback function to NULL
@@ -52,7 +52,7 @@ public class SettingsHome : MonoBehaviour {
 		this.action = action;
 		toDisable_ = true;
 		if (tween != null) {
-			float wRatio = (float)UIRoot.list[0].activeHeight / (float)Screen.height;
+			float wRatio = (float)UIRoot.list[0].activeHeight / Screen.height;
 			// width in screen
 			float wReal = Mathf.Ceil(Screen.width * wRatio);		
 			TweenPosition.Begin(tween.gameObject, tweenTime, wReal * Vector3.left);

@@ -11,7 +11,7 @@ public class SettingsScript : MonoBehaviour {
 
 	public UICamera mycam;
 	public GameObject display_mode;
-	List<int> list;
+	List<int> savedMasks;
 	int masque;
 	public TweenPosition tween;
 	Camera[] allCameras = null;
@@ -21,13 +21,13 @@ public class SettingsScript : MonoBehaviour {
 	/// The screen width in UI units, used so the panel starts and ends fully off screen.
 	/// </summary>
 	float w() {
-		float wRatio = (float)UIRoot.list[0].activeHeight / (float)Screen.height;
+		float wRatio = (float)UIRoot.list[0].activeHeight / Screen.height;
 		// width in screen
 		return Mathf.Ceil(Screen.width * wRatio);		
 	}
 
 	void OnEnable () {
-		list = new List<int>();
+		savedMasks = new List<int>();
 		if (tween != null) {
 			// anime:
 			tween.gameObject.transform.localPosition = w() * Vector3.left;
@@ -40,7 +40,7 @@ public class SettingsScript : MonoBehaviour {
 			UICamera cam = c.gameObject.GetComponent<UICamera>();
 			// Masks are stored one per camera, so restoreCams must walk the same allCameras
 			// array.
-			list.Add(cam == null ? 0 : (int)cam.eventReceiverMask);
+			savedMasks.Add(cam == null ? 0 : (int)cam.eventReceiverMask);
 			if (cam == null) { continue; }
 			if (cam == mycam) { continue; }
 			cam.eventReceiverMask = 0;
@@ -56,14 +56,14 @@ public class SettingsScript : MonoBehaviour {
 		int n = 0;
 		if (allCameras != null) {
 			foreach (Camera c in allCameras) {
-				int mask = list[n++];
+				int mask = savedMasks[n++];
 				if (c!= null) {
 					UICamera cam = c.gameObject.GetComponent<UICamera>();
 					if (cam != null) {
 						if (cam == mycam) { continue; }
 						// Restoring twice (hideNow, then OnDisable) only sets the same values
 						// again.
-						cam.eventReceiverMask = (LayerMask)mask;
+						cam.eventReceiverMask = mask;
 					}
 				}
 			}

@@ -9,7 +9,7 @@ public class SpriteSizeBetween1 : MonoBehaviour {
 	public UILabel bottom;
 	public UISprite sprite;
 	public bool repos;
-	int n=0;
+	int frameCount=0;
 	public float relativeMargin;
 	
 	public Vector2 viewPorttop;
@@ -57,8 +57,7 @@ public class SpriteSizeBetween1 : MonoBehaviour {
 		// Shifts by the widget's own pivot so the point is measured from the transform origin.
 		Vector3 apt=pt-dec;
 		Vector3 worldCoord = s.transform.TransformPoint(apt);
-		Vector2 ret=cameraRender.GetComponent<Camera>().WorldToViewportPoint(worldCoord);
-		return ret;
+		return cameraRender.GetComponent<Camera>().WorldToViewportPoint(worldCoord);
 	}
 	public Vector2 getViewPort(UICamera cameraRender,UILabel s,UIWidget.Pivot p)
 	{
@@ -66,8 +65,7 @@ public class SpriteSizeBetween1 : MonoBehaviour {
 		Vector3 dec=getPoint(s,s.pivot);
 		Vector3 apt=pt-dec;
 		Vector3 worldCoord = s.transform.TransformPoint(apt);
-		Vector2 ret=cameraRender.GetComponent<Camera>().WorldToViewportPoint(worldCoord);
-		return ret;
+		return cameraRender.GetComponent<Camera>().WorldToViewportPoint(worldCoord);
 	}
 	
 	// Use this for initialization
@@ -77,7 +75,7 @@ public class SpriteSizeBetween1 : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		n++;
+		frameCount++;
 		if(repos)
 		{
 			repos=false;
@@ -85,7 +83,7 @@ public class SpriteSizeBetween1 : MonoBehaviour {
 		}
 		// Resizes on each of the first ten frames, giving layout time to settle before the result
 		// sticks.
-		if(n<10) repos=true;
+		if(frameCount<10) repos=true;
 	}
 	
 	public void resize()
@@ -93,16 +91,16 @@ public class SpriteSizeBetween1 : MonoBehaviour {
 		if(cameraRender==null) return;
 		viewPorttop=getViewPort(cameraRender,top,UIWidget.Pivot.Bottom);
 		viewPortbottom=getViewPort(cameraRender,bottom,UIWidget.Pivot.Top);
-		// Twenty halving steps search scales between 0 and 2000 for the largest that keeps the
+		// Twenty steps search scales between 0 and 2000 for the largest that keeps the
 		// sprite inside the bounds.
 		find(0,2000,20);
 		if(debug)Debug.Log("---------");
 	}
 	
-	private void find(float f1,float f2,int n)
+	private void find(float f1,float f2,int steps)
 	{
-		n--;
-		if(n==0)
+		steps--;
+		if(steps==0)
 		{
 			// The last step keeps the lower bound, the largest that fitted, with z left at 1.
 			transform.localScale=f1*Vector3.up+f1*Vector3.right+Vector3.forward;
@@ -113,15 +111,13 @@ public class SpriteSizeBetween1 : MonoBehaviour {
 		
 		// Each probe applies the candidate scale before testing, so the transform is changed by
 		// the search itself.
-		bool inb=inBounds();
-		
-		if(!inb)
+		if(!inBounds())
 		{
-			find(f1,f,n);
+			find(f1,f,steps);
 		}
 		else
 		{
-			find(f,f2,n);
+			find(f,f2,steps);
 		}
 	}
 	

@@ -34,8 +34,7 @@ public class StatsScript : MonoBehaviour {
 	public void onChangeDifficulty(object o) {
 		string s = (string)o;
 		difficulty = s;
-		int v = int.Parse(s);
-		StatPart.difficulty = v;
+		StatPart.difficulty = int.Parse(s);
 
 		int nbgames = StatPart.nbgames();
 		int nbwon = StatPart.nbwon();

@@ -9,12 +9,12 @@ public class TextScale : MonoBehaviour
 	public float relativeMargin;
 
 	string extext;
-	int n=0;
+	int frameCount=0;
 	public bool debug;
 	public float fstRedim = 1;
 	// Use this for initialization
 	void Start () {
-		n=0;
+		frameCount=0;
 		resize();
 	}
 	
@@ -24,7 +24,7 @@ public class TextScale : MonoBehaviour
 		if(label==null) label=gameObject.GetComponent<UILabel>();
 		if(label==null) return;
 		// Resizes each of the first ten frames and afterwards whenever the label text changes.
-		if(n++<10 || label.text!=extext)
+		if(frameCount++<10 || label.text!=extext)
 		{
 			resize();
 		}
@@ -72,10 +72,10 @@ public class TextScale : MonoBehaviour
 	}
 	
 	
-	float find(float f1,float f2,Vector3 v,int n)
+	float find(float f1,float f2,Vector3 v,int steps)
 	{
-		n--;
-		if(n==0)
+		steps--;
+		if(steps==0)
 		{
 			// Seven calls give six halvings; the result is the midpoint rounded up, e.g. bounds 48
 			// and 49.5 give 49.
@@ -90,28 +90,28 @@ public class TextScale : MonoBehaviour
 		Vector3 w=transform.TransformPoint(v);
 		Vector2 vp=camera.WorldToViewportPoint(w);
 
-		bool inb=true;
+		bool inside=true;
 		if(collider!=null)
 		{
 			// The point counts as inside only when a ray through it hits the collider.
 			Ray ray=camera.ViewportPointToRay(vp);
 			RaycastHit rayhit;
-			if(!collider.Raycast(ray,out rayhit,100000000)) inb=false;
+			if(!collider.Raycast(ray,out rayhit,100000000)) inside=false;
 		}
 		else
 		{
 			// Without a collider only the horizontal screen edges, inset by the margin, limit the
 			// text.
-			if(vp.x<(camera.rect.xMin+relativeMargin)) inb=false;
-			if(vp.x>(camera.rect.xMax-relativeMargin)) inb=false;
+			if(vp.x<(camera.rect.xMin+relativeMargin)) inside=false;
+			if(vp.x>(camera.rect.xMax-relativeMargin)) inside=false;
 		}
-		if(!inb)
+		if(!inside)
 		{
-			return find(f1,f,v,n);
+			return find(f1,f,v,steps);
 		}
 		else
 		{
-			return find(f,f2,v,n);
+			return find(f,f2,v,steps);
 		}
 	}
 }

@@ -9,10 +9,10 @@ public class TranslationCCText : MonoBehaviour {
 		{
 			if(this.GetComponent<UILabel>() != null)
 			{
-				string temp = this.GetComponent<UILabel>().text;
+				string key = this.GetComponent<UILabel>().text;
 				// The label's own text is the key; literal backslash-n sequences in the
 				// translation become line breaks.
-				this.GetComponent<UILabel>().text = TextManager.translate[temp].Replace("\\n","\n");
+				this.GetComponent<UILabel>().text = TextManager.translate[key].Replace("\\n","\n");
 
 			}
 

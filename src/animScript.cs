@@ -4,17 +4,17 @@ public class animScript : MonoBehaviour {
 	float start=0;
 	public float lenAnim;
 	public float decAnim=0;
-	Vector3 t;
+	Vector3 targetScale;
 	public UISprite ObjectSized;
 	public UICamera camera;
 	public float relativeMargin;
 	void Start () {
 	}
 
-	void find(float f1,float f2,Vector3 v,int n)
+	void find(float f1,float f2,Vector3 v,int steps)
 	{
-		n--;
-		if(n==0)
+		steps--;
+		if(steps==0)
 		{
 			transform.localScale=f1*Vector3.one;
 			return;
@@ -29,30 +29,30 @@ public class animScript : MonoBehaviour {
 		if(vp.x<(camera.GetComponent<Camera>().rect.xMin+relativeMargin) || vp.x>(camera.GetComponent<Camera>().rect.xMax-relativeMargin) ||
 		   vp.y<(camera.GetComponent<Camera>().rect.yMin+relativeMargin) || vp.y>(camera.GetComponent<Camera>().rect.yMax-relativeMargin))
 		{
-			find(f1,f,v,n);
+			find(f1,f,v,steps);
 		}
 		else
 		{
-			find(f,f2,v,n);
+			find(f,f2,v,steps);
 		}
 	}
 	
 	
-	int n=0;
+	int frameCount=0;
 
 	// Update is called once per frame
 	void Update () {
-		n++;
+		frameCount++;
 		// Initialises on the first Update so other layout scripts have run their Start first.
-		if(n==1) init();
-		float ln=Time.time-start;
-		if(ln>0)
+		if(frameCount==1) init();
+		float elapsed=Time.time-start;
+		if(elapsed>0)
 		{
-			float execu = ln/lenAnim;
-			// Eases from 0 towards 1: at ln equal to lenAnim the factor is e^-0.1, about 0.905,
-			// and it never quite reaches full size.
-			execu = Mathf.Exp(-0.1f/execu);
-			transform.localScale = t*execu;
+			float progress = elapsed/lenAnim;
+			// Eases from 0 towards 1: at elapsed equal to lenAnim the factor is e^-0.1, about
+			// 0.905, and it never quite reaches full size.
+			progress = Mathf.Exp(-0.1f/progress);
+			transform.localScale = targetScale*progress;
 		}
 	}
 
@@ -73,7 +73,7 @@ public class animScript : MonoBehaviour {
 		start=Time.time+decAnim;
 
 		// The fitted scale becomes the animation's target before the object is collapsed to zero.
-		t=transform.localScale;
+		targetScale=transform.localScale;
 		transform.localScale=Vector3.zero;
 
 	}

@@ -7,10 +7,10 @@ using System.Collections.Generic;
 /// </summary>
 public class dialogContinue : MonoBehaviour {
 
-	private List<int> list;
+	private List<int> savedMasks;
 	public UICamera mycam;
 	public Camera[] cameras;
-	int n;
+	int frameCount;
 	public UITweener tw;
 	
 	// Use this for initialization
@@ -19,9 +19,9 @@ public class dialogContinue : MonoBehaviour {
 
 	void Update()
 	{
-		n++;
+		frameCount++;
 		// Runs on the first frame only. It hides the dialog when no saved game is flagged.
-		if(n == 1 && PlayerPrefs.GetInt("last_game")==0)
+		if(frameCount == 1 && PlayerPrefs.GetInt("last_game")==0)
 		{
 			hide_continue_last_game_aux();
 		}
@@ -31,14 +31,14 @@ public class dialogContinue : MonoBehaviour {
 	{
 		Piece.touch_enabled = false;
 		
-		list = new List<int>();
+		savedMasks = new List<int>();
 		// The same array is walked again on disable so that saved masks pair up in order.
 		cameras = Camera.allCameras;
 		foreach (Camera camera in cameras)
 		{
 			UICamera ui = camera.gameObject.GetComponent<UICamera>();
 			// One saved mask per camera, so that OnDisable can step over a destroyed one.
-			list.Add(ui == null ? 0 : (int)ui.eventReceiverMask);
+			savedMasks.Add(ui == null ? 0 : (int)ui.eventReceiverMask);
 			if (ui == null) continue;
 			if (ui == mycam) continue;
 			// A mask of 0 stops that camera from receiving UI events until OnDisable puts it back.
@@ -54,7 +54,7 @@ public class dialogContinue : MonoBehaviour {
 		foreach (Camera camera in cameras)
 		{
 			// A camera destroyed in the meantime is skipped along with its saved mask.
-			int mask = list[index++];
+			int mask = savedMasks[index++];
 			if (!camera)
 				continue;
 			

@@ -7,7 +7,7 @@ using System.Collections.Generic;
 /// </summary>
 public class dialogPlayServices : MonoBehaviour {
 
-	private List<int> list;
+	private List<int> savedMasks;
 	public UICamera mycam;
 	public Camera[] cameras;
 	public UILabel connection;
@@ -17,16 +17,16 @@ public class dialogPlayServices : MonoBehaviour {
 	public TranslatedString connect;
 	public TranslatedString disconnect;
 
-	float lt = 0;
+	float lastCheck = 0;
 
 	public TweenScale tw;
 
 	void Update()
 	{
 		// Sign-in state is polled at most twice a second instead of every frame.
-		if(Time.time-lt > 0.5f)
+		if(Time.time-lastCheck > 0.5f)
 		{
-			lt = Time.time;
+			lastCheck = Time.time;
 			bool connected = AndroidPlugin.GameServices.isSignedIn();
 			achievments.color = connected == true ? Color.white : gray;
 			leaderboards.color = connected == true ? Color.white : gray;
@@ -79,13 +79,13 @@ public class dialogPlayServices : MonoBehaviour {
 
 		Piece.touch_enabled = false;
 		
-		list = new List<int>();
+		savedMasks = new List<int>();
 		cameras = Camera.allCameras;
 		foreach (Camera camera in cameras)
 		{
 			UICamera ui = camera.gameObject.GetComponent<UICamera>();
 			// Masks are saved in camera order, and OnDisable restores them by the same walk.
-			list.Add(ui == null ? 0 : (int)ui.eventReceiverMask);
+			savedMasks.Add(ui == null ? 0 : (int)ui.eventReceiverMask);
 			if (ui == null) continue;
 			if (ui == mycam) continue;
 			ui.eventReceiverMask = 0;
@@ -112,7 +112,7 @@ public class dialogPlayServices : MonoBehaviour {
 		// saved them.
 		foreach (Camera camera in cameras)
 		{
-			int mask = list[index++];
+			int mask = savedMasks[index++];
 			if (!camera)
 				continue;
 			

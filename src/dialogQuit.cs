@@ -6,7 +6,7 @@ using System.Collections.Generic;
 /// </summary>
 public class dialogQuit : MonoBehaviour {
 
-	private List<int> list;
+	private List<int> savedMasks;
 	public bool quit;
 	public UICamera mycam;
 	public Camera[] cameras;
@@ -24,12 +24,12 @@ public class dialogQuit : MonoBehaviour {
 		Piece.touch_enabled = false;
 	Debug.Log("enable");
 
-		list = new List<int>();
+		savedMasks = new List<int>();
 		cameras = Camera.allCameras;
 		foreach (Camera camera in cameras)
 		{
 			UICamera ui = camera.gameObject.GetComponent<UICamera>();
-			list.Add(ui == null ? 0 : (int)ui.eventReceiverMask);
+			savedMasks.Add(ui == null ? 0 : (int)ui.eventReceiverMask);
 			if (ui == null) continue;
 			if (ui == mycam) continue;
 			// Every UI camera except this dialog's own one stops receiving events.
@@ -45,7 +45,7 @@ public class dialogQuit : MonoBehaviour {
 		foreach (Camera camera in cameras)
 		{
 			// Cameras destroyed while the dialog was open are skipped.
-			int mask = list[index++];
+			int mask = savedMasks[index++];
 			if (!camera)
 				continue;
 			

@@ -7,25 +7,25 @@ using System.Collections.Generic;
 /// </summary>
 public class dialogRate : MonoBehaviour {
 
-	private List<int> list;
+	private List<int> savedMasks;
 	public UICamera mycam;
 	public Camera[] cameras;
-	CheckersRules.UIState s;
+	CheckersRules.UIState previousState;
 	
 	public CheckersRules rules;
 	void OnEnable()
 	{
 		// The previous state is kept so that OnDisable returns to it rather than to a fixed value.
-		s = rules.uistate;
+		previousState = rules.uistate;
 		rules.uistate = CheckersRules.UIState.InRate;
 		Piece.touch_enabled = false;
 		Debug.Log("enable");
-		list = new List<int>();
+		savedMasks = new List<int>();
 		cameras = Camera.allCameras;
 		foreach (Camera camera in cameras)
 		{
 			UICamera ui = camera.gameObject.GetComponent<UICamera>();
-			list.Add(ui == null ? 0 : (int)ui.eventReceiverMask);
+			savedMasks.Add(ui == null ? 0 : (int)ui.eventReceiverMask);
 			if (ui == null) continue;
 			if (ui == mycam) continue;
 			// All other UI cameras are muted, and OnDisable restores their masks in the same
@@ -36,14 +36,14 @@ public class dialogRate : MonoBehaviour {
 	
 	void OnDisable()
 	{
-		rules.uistate = s;
+		rules.uistate = previousState;
 		Piece.touch_enabled = true;
 		Debug.Log("disable");
 		int index = 0;
 		foreach (Camera camera in cameras)
 		{
 			// Destroyed cameras are skipped so the restore loop stays aligned.
-			int mask = list[index++];
+			int mask = savedMasks[index++];
 			if (!camera)
 				continue;
 			

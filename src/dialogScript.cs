@@ -6,7 +6,7 @@ using System.Collections.Generic;
 /// selector on confirm.
 /// </summary>
 public class dialogScript : MonoBehaviour {
-	private List<int> list;
+	private List<int> savedMasks;
 	public UICamera mycam;
     public UILabel titre;
     public UILabel valeurLbl;
@@ -14,7 +14,7 @@ public class dialogScript : MonoBehaviour {
     public int valeurInt;
 
     void OnEnable(){
-        list = new List<int> ();
+        savedMasks = new List<int> ();
         Camera[] cameras = Camera.allCameras;
         foreach ( Camera c in cameras ) {
             UICamera listener = c.gameObject.GetComponent<UICamera> ();
@@ -25,8 +25,8 @@ public class dialogScript : MonoBehaviour {
                 continue;
             // Saved masks are restored by position in OnDisable, so both loops must visit the same
             // cameras in the same order.
-            list.Add(listener.eventReceiverMask);
-            listener.eventReceiverMask = (LayerMask)0;
+            savedMasks.Add(listener.eventReceiverMask);
+            listener.eventReceiverMask = 0;
         }
         if ( valeurLbl != null ) {
             valeurLbl.text = "" + valeurInt;
@@ -44,7 +44,7 @@ public class dialogScript : MonoBehaviour {
                 continue;
             // Index follows the save order; if the camera set changed while open, masks go to the
             // wrong camera or the index runs past the list.
-            listener.eventReceiverMask = list [i++];
+            listener.eventReceiverMask = savedMasks [i++];
         }
     }
     public void incr(){

@@ -116,12 +116,12 @@ public class eloManager : MonoBehaviour {
     }
 
     public static string aiName(int ia){
-        string[] n = {"Easy","Medium", "Hard", "Master" };
+        string[] names = {"Easy","Medium", "Hard", "Master" };
         // Out-of-range indexes are clamped to Easy or Master.
         if ( ia < 0 )
             ia = 0;
-        if ( ia >= n.Length )
-            ia = n.Length -1;
-        return TextManager.translate[n[ia]];
+        if ( ia >= names.Length )
+            ia = names.Length -1;
+        return TextManager.translate[names[ia]];
     }
 }

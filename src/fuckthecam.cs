@@ -23,7 +23,7 @@ void Update () {
          yield return new WaitForFixedUpdate();
 
         cam.enabled = true;
-        GetComponent<UICamera>().eventReceiverMask = (int)cam.cullingMask;
+        GetComponent<UICamera>().eventReceiverMask = cam.cullingMask;
     }
     void OnDisable ()
     {

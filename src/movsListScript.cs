@@ -364,13 +364,13 @@ public class movsListScript : MonoBehaviour, Metrics {
         // Board touches and all other cameras' input are off while the replay is open.
         Piece.touch_enabled = false;
         Debug.Log("enable");
-        list = new List<int>();
+        savedMasks = new List<int>();
         // The camera array is kept so OnDisable restores the masks in the same order, one saved
         // mask per camera; destroyed cameras are skipped with theirs.
         cameras = Camera.allCameras;
         foreach ( Camera c in cameras ) {
             UICamera listener = c.gameObject.GetComponent<UICamera> ();
-            list.Add(listener == null ? 0 : (int)listener.eventReceiverMask);
+            savedMasks.Add(listener == null ? 0 : (int)listener.eventReceiverMask);
             if (listener == null) {
                 continue;
             }
@@ -379,14 +379,14 @@ public class movsListScript : MonoBehaviour, Metrics {
             listener.eventReceiverMask = 0;
         }
     }
-    List<int> list;
+    List<int> savedMasks;
     public Camera[] cameras;
     void OnDisable(){
         Piece.touch_enabled = true;
         Debug.Log("disable");
         int i = 0;
         foreach (Camera c in cameras) {
-            int mask = list[i++];
+            int mask = savedMasks[i++];
             if ( !c )
                 continue;
             UICamera listener = c.gameObject.GetComponent<UICamera>();

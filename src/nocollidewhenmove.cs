@@ -1,11 +1,11 @@
 using UnityEngine;
 
 public class nocollidewhenmove : MonoBehaviour {
-	UIDraggablePanel bc;
+	UIDraggablePanel panel;
 	public GameObject g;
 	Vector3 exp;
 	void Start () {
-		bc = GetComponent<UIDraggablePanel>();
+		panel = GetComponent<UIDraggablePanel>();
 	}
 	
 	// Update is called once per frame
@@ -14,12 +14,12 @@ public class nocollidewhenmove : MonoBehaviour {
 		// still.
 		if(exp!=g.transform.position)
 		{
-			bc.enabled=false;
+			panel.enabled=false;
 			exp=g.transform.position;
 		}
 		else
 		{
-			bc.enabled=true;
+			panel.enabled=true;
 		}
 	}
 }

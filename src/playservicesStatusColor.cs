@@ -2,11 +2,11 @@ using UnityEngine;
 using AndroidPlugin;
 
 public class playservicesStatusColor : MonoBehaviour {
-	float lt;
+	float lastCheck;
 	void Update () {
 		// Checks sign-in at most twice a second and keeps the widget's alpha.
-		if (Time.time - lt > 0.5f) {
-			lt = Time.time;
+		if (Time.time - lastCheck > 0.5f) {
+			lastCheck = Time.time;
 			UIWidget w = GetComponent<UIWidget>();
 			w.color = 
 				(GameServices.isSignedIn()) 

@@ -74,10 +74,10 @@ public class textSelector : MonoBehaviour {
 	/// </summary>
 	public void insert(int valeurInt)
 	{
-        Selectors tmp = new Selectors();
-		tmp.picture = "" + valeurInt;
-		tmp.valeurString = "" + valeurInt;
-		pictures.Add (tmp);
+        Selectors entry = new Selectors();
+		entry.picture = "" + valeurInt;
+		entry.valeurString = "" + valeurInt;
+		pictures.Add (entry);
 		index = pictures.Count-1;
 		check();
 	}

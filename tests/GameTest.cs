@@ -21,7 +21,7 @@ namespace Tests {
 
 		/// <summary>As a new start of the program: the first scene goes on to home.</summary>
 		protected static void Relaunch() {
-			typeof(LoadSceneScript).GetField("loadLevel__", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, "home");
+			typeof(LoadSceneScript).GetField("levelToLoad", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, "home");
 		}
 
 		protected GameTest() {
