@@ -116,7 +116,7 @@ public class AchievmentPlayerPref : MonoBehaviour
     public List<A> observers;
     public List<B> observersArrayInt;
     public List<C> observersArray2DInt;
-    private static AchievmentPlayerPref i;
+    private static AchievmentPlayerPref instance;
     /// <summary>
     /// Falls back to a scene search when Awake has not run yet.
     /// </summary>
@@ -124,22 +124,22 @@ public class AchievmentPlayerPref : MonoBehaviour
     {
         get
         {
-            if (i == null)
-                i = GameObject.FindObjectOfType<AchievmentPlayerPref>();
-            return i;
+            if (instance == null)
+                instance = GameObject.FindObjectOfType<AchievmentPlayerPref>();
+            return instance;
         }
     }
     void Awake()
     {
         // Keeps the first instance. Later copies remove themselves and their object.
-        if (i != null && i!=this)
+        if (instance != null && instance!=this)
         {
             GameObject.Destroy(this);
             GameObject.Destroy(gameObject);
             return;
         }
         GameObject.DontDestroyOnLoad(this);
-        i = this;
+        instance = this;
     }
     // Use this for initialization
     void Start()
@@ -164,13 +164,13 @@ public class AchievmentPlayerPref : MonoBehaviour
     {
         synchronised = true;
     }
-    private void schedule(System.Action a)
+    private void schedule(System.Action task)
     {
-        toSchedule += a;
+        toSchedule += task;
     }
-    private void unSchedule(System.Action a)
+    private void unSchedule(System.Action task)
     {
-        toSchedule -= a;
+        toSchedule -= task;
     }
     float lastcheck;
     bool signedin;
@@ -187,12 +187,12 @@ public class AchievmentPlayerPref : MonoBehaviour
             toSchedule();
             toSchedule = () => { };
         }
-        bool v = AndroidPlugin.GameServices.isSignedIn();
+        bool signedInNow = AndroidPlugin.GameServices.isSignedIn();
         // Loads achievements once, on the first transition to signed in.
-        if(v && !signedin)
+        if(signedInNow && !signedin)
         {            
-            signedin = v;
-            if(v)
+            signedin = signedInNow;
+            if(signedInNow)
                 AndroidPlugin.GameServices.Achievements.load();
         }
     }

@@ -113,8 +113,8 @@ public class AppOfTheDay : MonoBehaviour
 		if(File.Exists(Application.persistentDataPath + "/appofdayios") == true && forceLocal == false)
         {
 			Debug.Log ("LOADING File !");
-            string filetocheck = File.ReadAllText(Application.persistentDataPath + "/appofdayios");
-            string[] allLines = filetocheck.Split("\n".ToCharArray());
+            string cachedText = File.ReadAllText(Application.persistentDataPath + "/appofdayios");
+            string[] allLines = cachedText.Split("\n".ToCharArray());
 			// A cache with fewer than 3 lines is treated as corrupt. It is deleted and the bundled
 			// list is used instead.
 			if(allLines.Length < 3)
@@ -228,8 +228,7 @@ public class AppOfTheDay : MonoBehaviour
 		yield return www;
 		if (www.error == null)
 		{
-            string txt = www.text;
-			File.WriteAllText(Application.persistentDataPath + "/appofdayios",txt);
+			File.WriteAllText(Application.persistentDataPath + "/appofdayios",www.text);
 		}
 	}
 	/// <summary>
@@ -262,13 +261,13 @@ public class AppOfTheDay : MonoBehaviour
         public int WeightStart;
         public int WeightEnd;
 		
-		public AppOfTheDayItem(string icon, string packageName, string appName, string appStoreID, int weigth)
+		public AppOfTheDayItem(string icon, string packageName, string appName, string appStoreID, int weight)
 		{
 			Icon = icon;
 			PackageName = packageName;
 			AppName = appName;
 			AppStoreID = appStoreID;
-			Weight = weigth;
+			Weight = weight;
 		}
 	}
 }

@@ -100,8 +100,8 @@ public class AppOfTheDayU5 : MonoBehaviour {
 		lstIOS = new List<AppOfTheDayItem>();
 		if(File.Exists(Application.persistentDataPath + "/appofdayios") == true && forceLocal == false)
         {
-            string filetocheck = File.ReadAllText(Application.persistentDataPath + "/appofdayios");
-            string[] allLines = filetocheck.Split("\n".ToCharArray());
+            string cachedText = File.ReadAllText(Application.persistentDataPath + "/appofdayios");
+            string[] allLines = cachedText.Split("\n".ToCharArray());
 			// Fewer than 3 lines means a corrupt cache. The file is deleted and the bundled list
 			// is used.
 			if(allLines.Length < 3)
@@ -210,8 +210,7 @@ public class AppOfTheDayU5 : MonoBehaviour {
 		yield return www;
 		if (www.error == null)
 		{
-            string txt = www.text;
-			File.WriteAllText(Application.persistentDataPath + "/appofdayios",txt);
+			File.WriteAllText(Application.persistentDataPath + "/appofdayios",www.text);
 		}
 	}
 	IEnumerator loadAppOfTheDayIcon(string url)
@@ -225,9 +224,9 @@ public class AppOfTheDayU5 : MonoBehaviour {
             {
                 icons = FindObjectsOfType<AppOfTheDayTexture>();
             }
-            foreach(AppOfTheDayTexture a in icons)
+            foreach(AppOfTheDayTexture icon in icons)
             {
-                a.SetTexture(www.texture);
+                icon.SetTexture(www.texture);
             }
 			// On failure nothing is hidden and the callback is skipped.
 			if(target != null && !string.IsNullOrEmpty(callback))

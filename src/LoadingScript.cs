@@ -22,9 +22,9 @@ public class LoadingScript : MonoBehaviour
     {
         // The delete dialog camera keeps its mask aside and takes no input until a delete is
         // requested.
-        delCamMasq = (int)delCam.eventReceiverMask;
+        delCamMasq = delCam.eventReceiverMask;
         delCam.eventReceiverMask = 0;
-        i = -1;
+        buildIndex = -1;
         exV = Vector3.zero;
         len = SavedGame.globalUid();
         listReplay = new List<ReplayScript>(len);
@@ -39,7 +39,7 @@ public class LoadingScript : MonoBehaviour
 
         // Once every entry is built, the scroll value is snapped to its ends and the panel is kept
         // within bounds.
-        if (i > len * 2)
+        if (buildIndex > len * 2)
         {
             if (scrollBar.scrollValue < 0.001)
             {
@@ -60,11 +60,11 @@ public class LoadingScript : MonoBehaviour
             LoadSceneScript.LoadLevel("home");
         }
 
-        i++;
+        buildIndex++;
 
 
         // One saved game is built per frame, for indices 0 to len minus one.
-        if (i < len)
+        if (buildIndex < len)
         {
             GameObject c = Instantiate(loadGameModele) as GameObject;
             c.transform.parent = loadGameParent.transform;
@@ -72,9 +72,9 @@ public class LoadingScript : MonoBehaviour
             c.transform.localPosition = exV + c.transform.localPosition.x * Vector3.left;
             ReplayScript s = c.GetComponent<ReplayScript>();
             s.setCameras(cameraLoadGame);
-            s.index = i;
+            s.index = buildIndex;
             s.loadingScript = this;
-            s.computeMoves(new SavedGame(i));
+            s.computeMoves(new SavedGame(buildIndex));
             listReplay.Add(s);
             // Entries of the other mode are created but hidden, so indices still match saved-game
             // slots.
@@ -132,7 +132,7 @@ public class LoadingScript : MonoBehaviour
             listReplay.RemoveAt(ReplayScript.exActif.index);
             // The later saved games moved down one slot, also those not built yet.
             len--;
-            i--;
+            buildIndex--;
             exV = Vector3.zero;
             int j = 0;
             foreach (ReplayScript s in listReplay)
@@ -175,7 +175,7 @@ public class LoadingScript : MonoBehaviour
     }
 
     int len;
-    int i;
+    int buildIndex;
 
     Vector3 exV;
     public GameObject loadGameModele;
@@ -200,7 +200,7 @@ public class LoadingScript : MonoBehaviour
         delCam.eventReceiverMask = delCamMasq;
         // The list camera's mask is saved and cleared so only the delete dialog gets input until
         // it closes.
-        thisCamMasq = (int)thisCam.eventReceiverMask;
+        thisCamMasq = thisCam.eventReceiverMask;
         thisCam.eventReceiverMask = 0;
     }
 }

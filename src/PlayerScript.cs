@@ -51,48 +51,48 @@ public class PlayerScript : MonoBehaviour
         if (initialTime != -1)
         {
             // Time left is remaining minus time since this turn began, in seconds.
-            float minuts = (remaining - Time.time + timerStart);
+            float secondsLeft = (remaining - Time.time + timerStart);
 
-            int mins = (int)Mathf.Round(minuts);
-            label.text = txtFormat.timerMinutes(mins);
+            int shownSeconds = (int)Mathf.Round(secondsLeft);
+            label.text = txtFormat.timerMinutes(shownSeconds);
 
         }
     }
 
     public GameObject stack;
-    private int es = 0;
+    private int lastShownSeconds = 0;
     void nameMe()
     {
         name.text = ai ? eloManager.aiName(CheckersRules.difficulty) : TextManager.translate["Player"];
     }
-    int n = 0;
+    int frameCount = 0;
     void Update()
     {
-        n++;
-        if (n == 15)
+        frameCount++;
+        if (frameCount == 15)
         {
             nameMe();
         }
         showHideTimer();
         // The clock is only checked every fifth frame and only while a turn is running and not
         // paused.
-        if (n % 5 == 0 && timerStart != 0f && initialTime != -1 && timerStartPause == 0f)
+        if (frameCount % 5 == 0 && timerStart != 0f && initialTime != -1 && timerStartPause == 0f)
         {
-            float minuts = (remaining - Time.time + timerStart);
-            if (minuts < 0)
+            float secondsLeft = (remaining - Time.time + timerStart);
+            if (secondsLeft < 0)
             {
-                minuts = 0;
+                secondsLeft = 0;
                 rules.timeOver();
             }
 
-            int mins = (int)Mathf.Round(minuts);
+            int shownSeconds = (int)Mathf.Round(secondsLeft);
 
             // The label is rewritten only when the shown value changes.
-            if (es != mins)
+            if (lastShownSeconds != shownSeconds)
             {
-                label.text = txtFormat.timerMinutes(mins);
+                label.text = txtFormat.timerMinutes(shownSeconds);
 
-                es = mins;
+                lastShownSeconds = shownSeconds;
             }
 
         }

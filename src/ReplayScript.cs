@@ -57,19 +57,19 @@ public class ReplayScript : MonoBehaviour
     }
     public void setCameras(UICamera cam)
     {
-        UIAnchor[] uis = GetComponentsInChildren<UIAnchor>();
-        foreach (UIAnchor ui in uis)
+        UIAnchor[] anchors = GetComponentsInChildren<UIAnchor>();
+        foreach (UIAnchor anchor in anchors)
         {
-            ui.uiCamera = cam.GetComponent<Camera>();
+            anchor.uiCamera = cam.GetComponent<Camera>();
         }
-        UIStretch[] uis2 = GetComponentsInChildren<UIStretch>();
-        foreach (UIStretch ui in uis2)
+        UIStretch[] stretches = GetComponentsInChildren<UIStretch>();
+        foreach (UIStretch stretch in stretches)
         {
-            ui.uiCamera = cam.GetComponent<Camera>();
+            stretch.uiCamera = cam.GetComponent<Camera>();
         }
 
-        TextScale[] tst = GetComponentsInChildren<TextScale>();
-        foreach (TextScale ts in tst)
+        TextScale[] textScales = GetComponentsInChildren<TextScale>();
+        foreach (TextScale ts in textScales)
         {
             ts.camera = cam.GetComponent<Camera>();
         }
@@ -91,18 +91,18 @@ public class ReplayScript : MonoBehaviour
     public GameObject board_go1;
     public GameObject board_go2;
 
-    int n = 0;
+    int frameCount = 0;
     void Update()
     {
 
         // Anchors are turned off after five frames so the list can move entries freely.
-        if (n == 5)
+        if (frameCount == 5)
         {
             gameObject.GetComponent<UIAnchor>().enabled = false;
             board_go1.gameObject.GetComponent<UIAnchor>().enabled = false;
         }
-        n++;
-        if (n < 15)
+        frameCount++;
+        if (frameCount < 15)
             return;
 
 
@@ -119,20 +119,20 @@ public class ReplayScript : MonoBehaviour
                 // spawn !
 
                 GameObject go = (GameObject)Instantiate(piecePrefab);
-                UISprite puis = go.GetComponent<UISprite>();
+                UISprite sprite = go.GetComponent<UISprite>();
 
                 Piece.Color color = game.piecesColors[x][y];
                 Piece.Kind kind = game.piecesKinds[x][y];
 
-                puis.spriteName = PieceSprite.spriteName(0, color, kind, puis.atlas);
+                sprite.spriteName = PieceSprite.spriteName(0, color, kind, sprite.atlas);
 
-                puis.transform.parent = board_go2.transform;
+                sprite.transform.parent = board_go2.transform;
 
-                float z = ChessBoard.transform.localScale.x / game.size;
+                float squareSize = ChessBoard.transform.localScale.x / game.size;
 
-                puis.MakePixelPerfect();
+                sprite.MakePixelPerfect();
 
-                puis.transform.localScale = new Vector3(z, z, 1);
+                sprite.transform.localScale = new Vector3(squareSize, squareSize, 1);
 
                 int x2, y2;
                 // Player-vs-player games swap rows and columns; games where the human played Black
@@ -153,7 +153,7 @@ public class ReplayScript : MonoBehaviour
                     y2 = y;
                 }
 
-                puis.transform.localPosition = ChessBoard.transform.localPosition + new Vector3(z / 2 + x2 * z, z * (y2 + 0.5f), -2f);
+                sprite.transform.localPosition = ChessBoard.transform.localPosition + new Vector3(squareSize / 2 + x2 * squareSize, squareSize * (y2 + 0.5f), -2f);
 
             }
 

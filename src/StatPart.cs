@@ -8,7 +8,7 @@ using System;
 /// </summary>
 public class StatPart : MonoBehaviour {
 
-	private  const int bw = 48;
+	private  const int barWidth = 48;
 	/// <summary>
 	/// max is shared by all bars so they use the same scale.
 	/// </summary>
@@ -84,21 +84,20 @@ public class StatPart : MonoBehaviour {
 			max=value_1+value_2+value_3;
 		}
 
-		float T = bg.transform.localScale.y * 0.35f;
+		float maxHeight = bg.transform.localScale.y * 0.35f;
 		
-		// The 0.001 floor keeps scales positive. The tallest bar reaches 35% of the background
-		// height.
-		float v1 = max==0?0.001f:(0.001f + value_1*T/max);
-		float v2 = max==0?0.001f:(0.001f + value_2*T/max);
-		float v3 = max==0?0.001f:(0.001f + value_3*T/max);
+		// Above the fixed 50, the tallest bar reaches 35% of the background height.
+		float v1 = max==0?0.001f:(0.001f + value_1*maxHeight/max);
+		float v2 = max==0?0.001f:(0.001f + value_2*maxHeight/max);
+		float v3 = max==0?0.001f:(0.001f + value_3*maxHeight/max);
 		
 		box1.enabled = value_1!=0;
 		box2.enabled = value_2!=0;
 		box3.enabled = value_3!=0;
 
-		box1.transform.localScale = new Vector3(bw,v1+50f,1f);
-		box2.transform.localScale = new Vector3(bw,v2+50f,1f);
-		box3.transform.localScale = new Vector3(bw,v3+50f,1f);
+		box1.transform.localScale = new Vector3(barWidth,v1+50f,1f);
+		box2.transform.localScale = new Vector3(barWidth,v2+50f,1f);
+		box3.transform.localScale = new Vector3(barWidth,v3+50f,1f);
 		
 		// Each segment sits on top of the one below it.
 		box2.transform.localPosition = box1.transform.localPosition + Vector3.up * v1;
@@ -169,8 +168,7 @@ public class StatPart : MonoBehaviour {
 		int total = PlayerPrefs.GetInt("start"+prefKey());
 		if(total == 0)
 			return -1;
-		int p = won * 100 / total;
-		return p;
+		return won * 100 / total;
 	}
 
 	public static int percentWeek() {
@@ -178,8 +176,7 @@ public class StatPart : MonoBehaviour {
 		int total = PlayerPrefs.GetInt("start"+prefKeyWeek());
 		if(total == 0)
 			return -1;
-		int p = won * 100 / total;
-		return p;
+		return won * 100 / total;
 	}
 
 	public static int nbgames() {
